@@ -92,9 +92,9 @@ namespace RenroZa
         [Index(20)]
         public double PressCalibrationVal { get; set; }
         [Index(21)]
-        public RangeTP PRange;
+        public RangeTP PRange = new RangeTP();
         [Index(22)]
-        RangeTP TRange;
+        RangeTP TRange = new RangeTP();
         #endregion
 
         [NonSerialized]

@@ -72,6 +72,58 @@ namespace RenroZa
             lblTempPicker.BackColor = _tColor;
         }
 
+        public void SetColorAndAlarm(Color _color, Color _tColor, bool _bAlarm, double _alarm)
+        {
+            SetColorAndAlarm(_color, _tColor);
+            chkAlarm.Checked = bAlarm = _bAlarm;
+            HighPressureAlarm = _alarm;
+            txtAlarm.Text = _alarm.ToString();
+        }
+
+        public void SetCheck(bool _bSelected)
+        {
+            chkSelected.Checked = bSelected = _bSelected;
+        }
+
+        public void SetName(string _name)
+        {
+            txtName.Text = _name;
+        }
+
+        public string GetName()
+        {
+            return txtName.Text;
+        }
+
+        /// <summary>
+        /// The limit typed in, or the one given by SetColorAndAlarm when the text is not a number.
+        /// </summary>
+        public double GetAlarm()
+        {
+            double alarm;
+            return double.TryParse(txtAlarm.Text, out alarm) ? alarm : HighPressureAlarm;
+        }
+
+        private void chkSelected_CheckedChanged(object sender, EventArgs e)
+        {
+            bSelected = chkSelected.Checked;
+        }
+
+        private void chkAlarm_CheckedChanged(object sender, EventArgs e)
+        {
+            bAlarm = chkAlarm.Checked;
+        }
+
+        private void chkZero_CheckedChanged(object sender, EventArgs e)
+        {
+            bZero = chkZero.Checked;
+        }
+
+        private void chkReset_CheckedChanged(object sender, EventArgs e)
+        {
+            bReset = chkReset.Checked;
+        }
+
         #region Windows Form Designer generated code
 
         private IContainer components = null;
@@ -87,6 +139,13 @@ namespace RenroZa
         private ImageList imageList1;
         private Label lblTempPicker;
         private Label lblTempColor;
+        private Label lblName;
+        private TextBox txtName;
+        private CheckBox chkSelected;
+        private CheckBox chkAlarm;
+        private TextBox txtAlarm;
+        private CheckBox chkZero;
+        private CheckBox chkReset;
 
         protected override void Dispose(bool disposing)
         {
@@ -112,6 +171,13 @@ namespace RenroZa
             this.pnlTop = new Panel();
             this.lblSensor = new Label();
             this.pctColor = new PictureBox();
+            this.lblName = new Label();
+            this.txtName = new TextBox();
+            this.chkSelected = new CheckBox();
+            this.chkAlarm = new CheckBox();
+            this.txtAlarm = new TextBox();
+            this.chkZero = new CheckBox();
+            this.chkReset = new CheckBox();
             this.panel1.SuspendLayout();
             this.pnlTop.SuspendLayout();
             ((ISupportInitialize)(this.pctColor)).BeginInit();
@@ -127,7 +193,7 @@ namespace RenroZa
             this.btnSave.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.btnSave.ForeColor = Color.White;
             this.btnSave.ImageAlign = ContentAlignment.TopCenter;
-            this.btnSave.Location = new Point(81, 166);
+            this.btnSave.Location = new Point(81, 276);
             this.btnSave.Name = "btnSave";
             this.btnSave.Size = new Size(71, 30);
             this.btnSave.TabIndex = 9;
@@ -145,7 +211,7 @@ namespace RenroZa
             this.btnCancel.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.btnCancel.ForeColor = Color.White;
             this.btnCancel.ImageAlign = ContentAlignment.TopCenter;
-            this.btnCancel.Location = new Point(167, 166);
+            this.btnCancel.Location = new Point(167, 276);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(71, 30);
             this.btnCancel.TabIndex = 10;
@@ -157,6 +223,13 @@ namespace RenroZa
             // panel1
             // 
             this.panel1.BackColor = Color.FromArgb(44, 60, 77);
+            this.panel1.Controls.Add(this.lblName);
+            this.panel1.Controls.Add(this.txtName);
+            this.panel1.Controls.Add(this.chkSelected);
+            this.panel1.Controls.Add(this.chkAlarm);
+            this.panel1.Controls.Add(this.txtAlarm);
+            this.panel1.Controls.Add(this.chkZero);
+            this.panel1.Controls.Add(this.chkReset);
             this.panel1.Controls.Add(this.lblTempPicker);
             this.panel1.Controls.Add(this.lblTempColor);
             this.panel1.Controls.Add(this.lblPressurePicker);
@@ -167,8 +240,85 @@ namespace RenroZa
             this.panel1.Dock = DockStyle.Fill;
             this.panel1.Location = new Point(2, 2);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(321, 225);
+            this.panel1.Size = new Size(321, 335);
             this.panel1.TabIndex = 19;
+            // 
+            // lblName
+            // 
+            this.lblName.AutoSize = true;
+            this.lblName.Font = new Font("Segoe UI", 10F);
+            this.lblName.ForeColor = Color.FromArgb(138, 146, 153);
+            this.lblName.Location = new Point(25, 50);
+            this.lblName.Name = "lblName";
+            this.lblName.Size = new Size(45, 19);
+            this.lblName.TabIndex = 60;
+            this.lblName.Text = "Name";
+            // 
+            // txtName
+            // 
+            this.txtName.BackColor = Color.FromArgb(32, 43, 56);
+            this.txtName.BorderStyle = BorderStyle.FixedSingle;
+            this.txtName.Font = new Font("Segoe UI", 9.75F);
+            this.txtName.ForeColor = Color.White;
+            this.txtName.Location = new Point(142, 48);
+            this.txtName.Name = "txtName";
+            this.txtName.Size = new Size(148, 23);
+            this.txtName.TabIndex = 1;
+            // 
+            // chkSelected
+            // 
+            this.chkSelected.Font = new Font("Segoe UI", 10F);
+            this.chkSelected.ForeColor = Color.White;
+            this.chkSelected.Location = new Point(25, 135);
+            this.chkSelected.Name = "chkSelected";
+            this.chkSelected.Size = new Size(265, 23);
+            this.chkSelected.TabIndex = 2;
+            this.chkSelected.Text = "Show on graph";
+            this.chkSelected.CheckedChanged += new EventHandler(this.chkSelected_CheckedChanged);
+            // 
+            // chkAlarm
+            // 
+            this.chkAlarm.Font = new Font("Segoe UI", 10F);
+            this.chkAlarm.ForeColor = Color.White;
+            this.chkAlarm.Location = new Point(25, 165);
+            this.chkAlarm.Name = "chkAlarm";
+            this.chkAlarm.Size = new Size(115, 23);
+            this.chkAlarm.TabIndex = 3;
+            this.chkAlarm.Text = "High alarm";
+            this.chkAlarm.CheckedChanged += new EventHandler(this.chkAlarm_CheckedChanged);
+            // 
+            // txtAlarm
+            // 
+            this.txtAlarm.BackColor = Color.FromArgb(32, 43, 56);
+            this.txtAlarm.BorderStyle = BorderStyle.FixedSingle;
+            this.txtAlarm.Font = new Font("Segoe UI", 9.75F);
+            this.txtAlarm.ForeColor = Color.White;
+            this.txtAlarm.Location = new Point(142, 165);
+            this.txtAlarm.Name = "txtAlarm";
+            this.txtAlarm.Size = new Size(148, 23);
+            this.txtAlarm.TabIndex = 4;
+            // 
+            // chkZero
+            // 
+            this.chkZero.Font = new Font("Segoe UI", 10F);
+            this.chkZero.ForeColor = Color.White;
+            this.chkZero.Location = new Point(25, 200);
+            this.chkZero.Name = "chkZero";
+            this.chkZero.Size = new Size(265, 23);
+            this.chkZero.TabIndex = 5;
+            this.chkZero.Text = "Zero sensor";
+            this.chkZero.CheckedChanged += new EventHandler(this.chkZero_CheckedChanged);
+            // 
+            // chkReset
+            // 
+            this.chkReset.Font = new Font("Segoe UI", 10F);
+            this.chkReset.ForeColor = Color.White;
+            this.chkReset.Location = new Point(25, 230);
+            this.chkReset.Name = "chkReset";
+            this.chkReset.Size = new Size(265, 23);
+            this.chkReset.TabIndex = 6;
+            this.chkReset.Text = "Reset max and min";
+            this.chkReset.CheckedChanged += new EventHandler(this.chkReset_CheckedChanged);
             // 
             // lblTempPicker
             // 
@@ -259,7 +409,7 @@ namespace RenroZa
             // 
             this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = Color.White;
-            this.ClientSize = new Size(325, 229);
+            this.ClientSize = new Size(325, 339);
             this.Controls.Add(this.panel1);
             this.FormBorderStyle = FormBorderStyle.None;
             this.Icon = ((Icon)(resources.GetObject("$this.Icon")));

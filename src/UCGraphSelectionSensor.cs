@@ -227,7 +227,7 @@ namespace RenroZa
 
         private void label4_Click(object sender, EventArgs e)
         {
-            FormSensor frm = new FormSensor();
+            FormSensorColor frm = new FormSensorColor();
             frm.StartPosition = FormStartPosition.CenterScreen;
             frm.SetCheck(bSelected);
             frm.SetColorAndAlarm(mSensor.mColor, mSensor.mTColor, mSensor.bAlarm, mSensor.HighPressureAlarm);
