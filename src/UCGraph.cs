@@ -1506,6 +1506,10 @@ namespace RenroZa
         /// </summary>
         private void chart1_MouseDown(object sender, MouseEventArgs e)
         {
+            if (e.Button == MouseButtons.Right)
+            {
+                firstPoint = e.Location;
+            }
             if (e.Button == MouseButtons.Left)
             {
                 HitTestResult result2 = chart1.HitTest(e.X, e.Y);
@@ -1853,6 +1857,7 @@ namespace RenroZa
             this.chart1.Name = "chart1";
             this.chart1.Size = new Size(374, 369);
             this.chart1.TabIndex = 2;
+            this.chart1.ContextMenuStrip = this.contextMenuStrip1;
             this.chart1.Text = "chart1";
             this.chart1.AxisViewChanged += new EventHandler<ViewEventArgs>(this.chart1_AxisViewChanged);
             this.chart1.AnnotationPositionChanging+=new EventHandler<AnnotationPositionChangingEventArgs>(this.chart1_AnnotationPositionChanging);
