@@ -316,6 +316,10 @@ namespace RenroZa
             ucGraphSelection.SetSensors(this.dSensors);
             ucTableSensors.SetSensors(this.dSensors);
             ucTableReadings.SetSensors(this.dSensors);
+            foreach (UCTableSensorsensor uc in ucTableSensors.dUCSensors.Values)
+            {
+                uc.LoadCheck += uc_LoadCheck;
+            }
         }
 
         private void uc_LoadCheck(object sender, LoadCheckEventArgs e)

@@ -15,28 +15,37 @@ namespace RenroZa
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The alarms already listed, so each refresh only adds the new ones.
+        /// </summary>
+        private readonly HashSet<CAlarm> mShown = new HashSet<CAlarm>();
+
         public void Clear()
         {
             dataGridView1.Rows.Clear();
+            mShown.Clear();
         }
 
         /// <summary>
-        /// Lists the alarms of all the given sensors again. Sensor threads add to dAlarm while
-        /// this runs, so each sensor's alarms are copied first.
+        /// Lists the alarms of all the given sensors: new ones go on top, and the list starts
+        /// again when a listed alarm is gone. Sensor threads add to dAlarm while this runs, so
+        /// each sensor's alarms are copied first.
         /// </summary>
         public void SetAlarms(IEnumerable<CSensor> sensors)
         {
-            var alarms = new List<CAlarm>();
+            var alarms = new HashSet<CAlarm>();
             foreach (CSensor s in sensors)
             {
-                alarms.AddRange(s.dAlarm.Values.ToArray());
+                alarms.UnionWith(s.dAlarm.Values.ToArray());
             }
-            Clear();
-            foreach (CAlarm a in alarms.OrderByDescending(x => x.TimeStamp))
+            if (!mShown.IsSubsetOf(alarms))
+                Clear();
+            foreach (CAlarm a in alarms.Where(x => !mShown.Contains(x)).OrderBy(x => x.TimeStamp))
             {
-                dataGridView1.Rows.Add(a.circle, a.SensorName, a.SensorSerial, a.Kind,
+                dataGridView1.Rows.Insert(0, a.circle, a.SensorName, a.SensorSerial, a.Kind,
                     CSensor.ConvertUnits(a.Value).ToString(COptions.GetPressureFormat()) + " " + COptions.PressureUnits,
                     a.TimeStamp.ToString("yyyy-MM-dd HH:mm:ss.fff"));
+                mShown.Add(a);
             }
         }
 

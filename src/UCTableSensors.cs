@@ -74,13 +74,18 @@ namespace RenroZa
             InitializeComponent();
             // Items[0] is the single item added to the menu in InitializeComponent.
             contextMenuStrip1.Items[0].Click += new EventHandler(this.context_Click);
+            contextMenuStrip1.Opening += new CancelEventHandler(this.context_Opening);
+        }
+
+        private void context_Opening(object sender, CancelEventArgs e)
+        {
+            contextMenuStrip1.Items[0].Text = mSensor.Enabled ? "Disable Sensor" : "Enable Sensor";
         }
 
         private void context_Click(object sender, EventArgs e)
         {
-            // The chosen action follows the menu item's current text; the item is created with the
-            // text "Disable", which does not equal "Disable Sensor", so the text must be set
-            // elsewhere for the disable branch to run.
+            // The chosen action follows the menu item's current text, which is set from the
+            // sensor's state each time the menu opens.
             if (contextMenuStrip1.Items[0].Text == "Disable Sensor")
             {
                 mSensor.Enabled = false;
@@ -522,6 +527,7 @@ namespace RenroZa
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(26)))), ((int)(((byte)(36)))), ((int)(((byte)(46)))));
             this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.ContextMenuStrip = this.contextMenuStrip1;
             this.Controls.Add(this.pnlBack);
             this.Name = "UCTableSensorsensor";
             this.Size = new System.Drawing.Size(825, 90);

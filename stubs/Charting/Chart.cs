@@ -125,8 +125,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private static void DrawSeries(Graphics g, Series s, Axis axisX, Axis axisY, Rectangle plot)
         {
             double min = axisX.ScaleView.ViewMinimum, max = axisX.ScaleView.ViewMaximum;
+            double minY = axisY.ScaleView.ViewMinimum, maxY = axisY.ScaleView.ViewMaximum;
             var points = s.Points.Where(p => p.XValue >= min && p.XValue <= max)
-                .Select(p => new PointF((float)axisX.ValueToPixelPosition(p.XValue), (float)axisY.ValueToPixelPosition(p.YValues[0])))
+                .Select(p => new PointF((float)axisX.ValueToPixelPosition(p.XValue, min, max), (float)axisY.ValueToPixelPosition(p.YValues[0], minY, maxY)))
                 .Where(p => !float.IsNaN(p.Y) && !float.IsInfinity(p.Y)).ToList();
             // Long records are thinned to about two points a pixel column.
             int step = Math.Max(1, points.Count / Math.Max(1, plot.Width * 2));
@@ -163,7 +164,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 for (double v = first; v <= max + step / 1000; v += step)
                 {
-                    float p = (float)axis.ValueToPixelPosition(v);
+                    float p = (float)axis.ValueToPixelPosition(v, min, max);
                     string text = dates && axis.IsHorizontal ? DateTime.FromOADate(v).ToString(string.IsNullOrEmpty(axis.LabelStyle.Format) ? "HH:mm:ss" : axis.LabelStyle.Format)
                         : v.ToString(axis.LabelStyle.Format);
                     SizeF size = g.MeasureString(text, font);

@@ -159,8 +159,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public double ValueToPixelPosition(double value)
         {
+            return ValueToPixelPosition(value, ScaleView.ViewMinimum, ScaleView.ViewMaximum);
+        }
+
+        /// <summary>
+        /// Pixel of a value when the axis shows min to max; for drawing many points at once.
+        /// </summary>
+        internal double ValueToPixelPosition(double value, double min, double max)
+        {
             Rectangle plot = Area.Chart == null ? new Rectangle(0, 0, 1, 1) : Area.Chart.PlotRectangle;
-            double min = ScaleView.ViewMinimum, max = ScaleView.ViewMaximum;
             double span = max - min == 0 ? 1 : max - min;
             if (IsHorizontal)
                 return plot.Left + (value - min) * plot.Width / span;

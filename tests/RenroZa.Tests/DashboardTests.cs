@@ -1,0 +1,183 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using RenroZa;
+using Xunit;
+
+namespace RenroZa.Tests
+{
+    public class DashboardTests : IDisposable
+    {
+        private readonly Form_Dashboard form;
+
+        public DashboardTests()
+        {
+            COptions.bTest = true;
+            COptions.SensorVariables = 2;
+            COptions.PressureUnits = "bar";
+            COptions.PressureIntervalToMs = 10;
+            COptions.bAlarmDelay = true;
+            Form_Dashboard.bFirst = true;
+            Form_Dashboard.nPause = 0;
+            Form_Dashboard.nRun = 0;
+            Form_Dashboard.TestLoaded = false;
+            Form_Dashboard.bTimeZeroOnStartTest = false;
+            Form_Dashboard.dCalibrationVals.Clear();
+            form = new Form_Dashboard();
+            form.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            if (Form_Dashboard.nRun == 1)
+                Press("btnStop");
+            form.Dispose();
+            File.Delete(Path.Combine(Application.StartupPath, "Preconf", "sensorconfig.dat"));
+        }
+
+        private void Press(string button)
+        {
+            Ui.Click(Ui.Get<Button>(form, button));
+            Application.DoEvents();
+        }
+
+        private void Tick()
+        {
+            Ui.Call(form, "timerRun_Tick", form, EventArgs.Empty);
+        }
+
+        private T View<T>(string name) => Ui.Get<T>(form, name);
+
+        [Fact]
+        public void TheWindowOpensOnTheDashboardAndShowsOneViewAtATime()
+        {
+            Panel main = View<Panel>("pnlMain");
+            Assert.True(View<UCTableReadings>("ucTableReadings").Visible);
+            Assert.Equal(6, main.Controls.Count);
+
+            Press("btnGraphs");
+
+            Assert.Equal(new[] { "pnlGraphs" }, main.Controls.Cast<Control>().Where(c => c.Visible).Select(c => c.Name));
+            Assert.True(View<UCGraph>("ucGraph").Visible);
+            Assert.True(View<UCGraphSelection>("ucGraphSelection").Visible);
+        }
+
+        [Fact]
+        public void DetectFillsEveryViewWithTheTwelveTestSensors()
+        {
+            Press("btnDetect");
+
+            Assert.False(Form_Dashboard.bFirst);
+            Assert.Equal(12, form.mSensorLogic.dSensors.Count);
+            Assert.Equal(12, View<UCTableReadings>("ucTableReadings").dUCSensors.Count);
+            Assert.Equal(12, View<UCGraphSelection>("ucGraphSelection").dUCSensors.Count);
+            Assert.Equal(12, View<UCTableSensors>("ucTableSensors").dUCSensors.Count);
+            Assert.Equal(12, View<FlowLayoutPanel>("flpTriggers").Controls.OfType<UCTriggerSensor>().Count());
+            Assert.Equal(24, View<UCGraph>("ucGraph").GetChart().Series.Count);
+        }
+
+        [Fact]
+        public void StartShowsReadingsThenPauseHoldsThemAndStopEndsTheRun()
+        {
+            Press("btnDetect");
+            Press("btnStart");
+            Thread.Sleep(300);
+            Tick();
+
+            CSensor s3 = form.mSensorLogic.dSensors["Sensor 3"];
+            Label value = Ui.Get<Label>(View<UCTableReadings>("ucTableReadings").dUCSensors["Sensor 3"], "lblVal");
+            Assert.InRange(double.Parse(value.Text), 2.7, 3.6);
+            Assert.NotEmpty(View<UCGraph>("ucGraph").GetChart().Series["Sensor 3"].Points);
+            Assert.NotEmpty(View<UCGraph>("ucGraph").GetChart().Series["Sensor 3Temp"].Points);
+            Assert.Equal(1, Form_Dashboard.nRun);
+
+            Press("btnPause");
+            Thread.Sleep(50);
+            int paused = s3.dPairVal.Count;
+            Thread.Sleep(200);
+            Assert.Equal(paused, s3.dPairVal.Count);
+            Assert.Equal("Resume", Ui.Get<Button>(form, "btnPause").Text);
+            Press("btnPause");
+            Thread.Sleep(100);
+            Assert.True(s3.dPairVal.Count > paused);
+
+            Press("btnStop");
+            Thread.Sleep(50);
+            int stopped = s3.dPairVal.Count;
+            Thread.Sleep(150);
+            Assert.Equal(0, Form_Dashboard.nRun);
+            Assert.Equal(stopped, s3.dPairVal.Count);
+        }
+
+        [Fact]
+        public void ASensorAboveItsAlarmLimitShowsInTheAlarmsList()
+        {
+            Press("btnDetect");
+            CSensor s1 = form.mSensorLogic.dSensors["Sensor 1"];
+            s1.bAlarm = true;
+            s1.HighPressureAlarm = 0.5;
+
+            Press("btnStart");
+            Thread.Sleep(200);
+            Tick();
+            Press("btnStop");
+
+            var grid = Ui.Get<DataGridView>(View<UCTableAlarms>("ucTableAlarms"), "dataGridView1");
+            Assert.NotEmpty(grid.Rows.Cast<DataGridViewRow>());
+            Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("Sensor 1", r.Cells[1].Value));
+            Assert.Equal("High Limit", grid.Rows[0].Cells[3].Value);
+            Assert.Empty(form.mSensorLogic.dSensors["Sensor 2"].dAlarm);
+        }
+
+        [Fact]
+        public void SavedSensorSettingsAreGivenToTheSensorWithThatSerialOnDetect()
+        {
+            var saved = new CSensor(new CSensorLogic(), true, true, "Sensor 9", "COM9", 9, 0, "bar", "ºC", "Serial 4")
+            {
+                SensorNewName = "Outlet",
+                bAlarm = true,
+                HighPressureAlarm = 9,
+                PressCalibrationVal = 0.25,
+            };
+            saved.mColor = Color.FromArgb(255, 1, 2, 3);
+            ObjectSerialize.SerializeSensorConfig(saved);
+            Form_Dashboard.SensorConfig = new CSensorConfig();
+            using (var reopened = new Form_Dashboard())
+            {
+                Ui.Click(Ui.Get<Button>(reopened, "btnDetect"));
+
+                CSensor s4 = reopened.mSensorLogic.dSensors["Sensor 4"];
+                Assert.Equal("Outlet", s4.SensorNewName);
+                Assert.Equal(Color.FromArgb(255, 1, 2, 3), s4.mColor);
+                Assert.True(s4.bAlarm);
+                Assert.Equal(9, s4.HighPressureAlarm);
+                Assert.Equal(0.25, Form_Dashboard.dCalibrationVals["Serial 4"]);
+                Assert.Null(reopened.mSensorLogic.dSensors["Sensor 9"].SensorNewName);
+                var tile = Ui.Get<UCGraphSelection>(reopened, "ucGraphSelection").dUCSensors["Sensor 4"];
+                Assert.Equal("Outlet", Ui.Get<Label>(tile, "lblSensor").Text);
+            }
+        }
+
+        [Fact]
+        public void ASensorDisabledFromItsContextMenuIsUncheckedInTheSelection()
+        {
+            Press("btnDetect");
+            UCTableSensorsensor row = View<UCTableSensors>("ucTableSensors").dUCSensors["Sensor 2"];
+            ContextMenuStrip menu = row.ContextMenuStrip;
+            Assert.NotNull(menu);
+
+            Ui.Call(menu, "OnOpening", new System.ComponentModel.CancelEventArgs());
+            Assert.Equal("Disable Sensor", menu.Items[0].Text);
+            Ui.Click(menu.Items[0]);
+
+            Assert.False(form.mSensorLogic.dSensors["Sensor 2"].Enabled);
+            Assert.False(View<UCGraphSelection>("ucGraphSelection").dUCSensors["Sensor 2"].bSelected);
+            Ui.Call(menu, "OnOpening", new System.ComponentModel.CancelEventArgs());
+            Assert.Equal("Enable Sensor", menu.Items[0].Text);
+        }
+    }
+}
