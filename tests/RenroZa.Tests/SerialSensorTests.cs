@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using System.Threading;
+using RenroZa;
+using Xunit;
+
+namespace RenroZa.Tests
+{
+    /// <summary>
+    /// Detection and readings over real serial ports, against the fake sensors of stubs/serial.
+    /// </summary>
+    public class SerialSensorTests : IDisposable
+    {
+        private readonly FakeSensors devices = new FakeSensors();
+        private readonly CSensorLogic logic = new CSensorLogic();
+        private readonly System.Windows.Forms.Control[] views = { new UCGraphSelection(), new UCTableSensors(), new UCGraph(), new UCTableReadings(), new UCTableAlarms() };
+
+        public SerialSensorTests()
+        {
+            COptions.bTest = false;
+            COptions.PressureIntervalToMs = 10;
+            COptions.bAlarmDelay = true;
+            COptions.AlarmDelay = 1;
+            Form_Dashboard.nPause = 0;
+            logic.DetectSensors(false);
+            logic.AssociateSensorsUC((UCGraphSelection)views[0], (UCTableSensors)views[1], (UCGraph)views[2], (UCTableReadings)views[3], (UCTableAlarms)views[4]);
+        }
+
+        public void Dispose()
+        {
+            logic.StopStests();
+            devices.Dispose();
+            foreach (var view in views)
+                view.Dispose();
+            COptions.bTest = true;
+            COptions.SensorVariables = 2;
+        }
+
+        private CSensor BySerial(string serial) => logic.dSensors.Values.Single(s => s.SensorSerialCode == serial);
+
+        private static void InBand(double value, double centre, double halfWidth)
+        {
+            Assert.InRange(value, centre - halfWidth, centre + halfWidth);
+        }
+
+        [Fact]
+        public void DetectFindsEachFakeSensorWithItsSerialAndRangesAndSkipsASilentPort()
+        {
+            Assert.Equal(new[] { "FS-1001", "FS-1002", "FS-1003" }, logic.dSensors.Values.Select(s => s.SensorSerialCode).OrderBy(x => x));
+            Assert.Equal(new[] { "Sensor 1", "Sensor 2", "Sensor 3" }, logic.dSensors.Keys.OrderBy(x => x));
+            CSensor s2 = BySerial("FS-1002");
+            Assert.Equal("/dev/ttyUSB2", s2.SensorSerialPort);
+            Assert.Equal("Pres Range: [0, 200]", s2.PressureRange);
+            Assert.Equal("Temp Range: [-20, 80]", s2.TempRange);
+            Assert.Equal(200, s2.PRange.R);
+            Assert.DoesNotContain(logic.dSensors.Values, s => s.SensorSerialPort == "/dev/ttyS0");
+        }
+
+        [Fact]
+        public void ReadValReturnsTheDevicesPressure()
+        {
+            InBand(BySerial("FS-1003").ReadVal(), 30, 2.01);
+        }
+
+        [Fact]
+        public void AStreamedRunStoresPressuresScaledByTheRangeAndSpacedByTheInterval()
+        {
+            COptions.SensorVariables = 0;
+            CSensor s = BySerial("FS-1002");
+
+            s.RunTests();
+            Thread.Sleep(1500);
+            s.StopStests();
+
+            var values = s.dPairVal.Values.ToList();
+            Assert.True(values.Count > 30, "stored " + values.Count);
+            Assert.All(values, v => InBand(v.Val, 20, 2.05));
+            var steps = values.Zip(values.Skip(1), (a, b) => (b.dt - a.dt).TotalMilliseconds).ToList();
+            Assert.All(steps, step => Assert.Equal(10, step, 6));
+        }
+
+        [Fact]
+        public void APolledRunStoresPressureAndTemperature()
+        {
+            COptions.SensorVariables = 2;
+
+            logic.RunTests();
+            Thread.Sleep(1000);
+            logic.StopStests();
+
+            foreach (int n in new[] { 1, 2, 3 })
+            {
+                var values = BySerial("FS-100" + n).dPairVal.Values.ToList();
+                Assert.True(values.Count > 5, "stored " + values.Count);
+                Assert.All(values, v => InBand(v.Val, 10 * n, 2.01));
+                Assert.All(values, v => InBand(v.ValTemp, 20 + n, 1.01));
+            }
+        }
+
+        [Fact]
+        public void UnpluggingTheSensorsDuringARunRecordsOneDisconnectionEach()
+        {
+            COptions.SensorVariables = 2;
+            logic.RunTests();
+            Thread.Sleep(500);
+
+            devices.Dispose();
+            Thread.Sleep(1500);
+
+            foreach (CSensor s in logic.dSensors.Values)
+            {
+                CAlarm alarm = s.dAlarm.Values.Single();
+                Assert.Equal("Disconnection", alarm.Kind);
+                Assert.True(s.InAlarm);
+            }
+        }
+    }
+}
