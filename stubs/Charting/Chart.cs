@@ -254,29 +254,57 @@ namespace System.Windows.Forms.DataVisualization.Charting
         #endregion
     }
 
-    public class ChartAreaCollection : Collection<ChartArea>
+    /// <summary>
+    /// A collection of the chart's parts: each part added learns its chart, and any change
+    /// redraws the chart.
+    /// </summary>
+    public abstract class ChartElementCollection<T> : Collection<T>
     {
-        private readonly Chart mChart;
+        internal readonly Chart Chart;
 
-        internal ChartAreaCollection(Chart chart)
+        internal ChartElementCollection(Chart chart)
         {
-            mChart = chart;
+            Chart = chart;
         }
 
-        protected override void InsertItem(int index, ChartArea item)
+        internal abstract void Attach(T item);
+
+        protected override void InsertItem(int index, T item)
         {
-            item.Chart = mChart;
+            Attach(item);
             base.InsertItem(index, item);
+            Chart.Invalidate();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            Chart.Invalidate();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            Chart.Invalidate();
         }
     }
 
-    public class SeriesCollection : Collection<Series>
+    public class ChartAreaCollection : ChartElementCollection<ChartArea>
     {
-        private readonly Chart mChart;
-
-        internal SeriesCollection(Chart chart)
+        internal ChartAreaCollection(Chart chart) : base(chart)
         {
-            mChart = chart;
+        }
+
+        internal override void Attach(ChartArea item)
+        {
+            item.Chart = Chart;
+        }
+    }
+
+    public class SeriesCollection : ChartElementCollection<Series>
+    {
+        internal SeriesCollection(Chart chart) : base(chart)
+        {
         }
 
         public Series this[string name]
@@ -290,54 +318,26 @@ namespace System.Windows.Forms.DataVisualization.Charting
             }
         }
 
-        protected override void InsertItem(int index, Series item)
+        /// <summary>
+        /// A series without a chart area is drawn in the first one.
+        /// </summary>
+        internal override void Attach(Series item)
         {
-            item.Chart = mChart;
-            if (string.IsNullOrEmpty(item.ChartArea) && mChart.ChartAreas.Count > 0)
-                item.ChartArea = mChart.ChartAreas[0].Name;
-            base.InsertItem(index, item);
-            mChart.Invalidate();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            mChart.Invalidate();
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            mChart.Invalidate();
+            item.Chart = Chart;
+            if (string.IsNullOrEmpty(item.ChartArea) && Chart.ChartAreas.Count > 0)
+                item.ChartArea = Chart.ChartAreas[0].Name;
         }
     }
 
-    public class AnnotationCollection : Collection<Annotation>
+    public class AnnotationCollection : ChartElementCollection<Annotation>
     {
-        private readonly Chart mChart;
-
-        internal AnnotationCollection(Chart chart)
+        internal AnnotationCollection(Chart chart) : base(chart)
         {
-            mChart = chart;
         }
 
-        protected override void InsertItem(int index, Annotation item)
+        internal override void Attach(Annotation item)
         {
-            item.Chart = mChart;
-            base.InsertItem(index, item);
-            mChart.Invalidate();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            mChart.Invalidate();
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            mChart.Invalidate();
+            item.Chart = Chart;
         }
     }
 }
