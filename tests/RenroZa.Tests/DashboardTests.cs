@@ -37,6 +37,8 @@ namespace RenroZa.Tests
                 Press("btnStop");
             form.Dispose();
             File.Delete(Path.Combine(Application.StartupPath, "Preconf", "sensorconfig.dat"));
+            File.Delete(Path.Combine(Application.StartupPath, "triggered.dat"));
+            Form_Dashboard.triggerTable = new CAllTriggered();
         }
 
         private void Press(string button)
@@ -178,6 +180,34 @@ namespace RenroZa.Tests
             Assert.False(View<UCGraphSelection>("ucGraphSelection").dUCSensors["Sensor 2"].bSelected);
             Ui.Call(menu, "OnOpening", new System.ComponentModel.CancelEventArgs());
             Assert.Equal("Enable Sensor", menu.Items[0].Text);
+        }
+
+        [Fact]
+        public void SavedTriggersComeBackOnTheNextStartAndANonNumberIsRefused()
+        {
+            Press("btnDetect");
+            UCTriggerSensor panel = View<FlowLayoutPanel>("flpTriggers").Controls.OfType<UCTriggerSensor>().ElementAt(1);
+            Ui.Get<CheckBox>(panel, "chkAlarmHigh").Checked = true;
+            Ui.Get<TextBox>(panel, "txtHighPresAlarm").Text = "7.5";
+            Press("btnSaveTriggers");
+            Ui.Get<TextBox>(panel, "txtLowPresAlarm").Text = "low";
+            string refusal = null;
+            Ui.AnswerNext<MessageI>(d => { refusal = Ui.Get<Label>(d, "lblMessage").Text; d.DialogResult = DialogResult.OK; });
+            Press("btnSaveTriggers");
+
+            Assert.Equal("Every limit must be a number.", refusal);
+            Form_Dashboard.triggerTable = new CAllTriggered();
+            using (var reopened = new Form_Dashboard())
+            {
+                CTriggered saved = Form_Dashboard.triggerTable.lT.Single(t => t.SensorName == "Sensor 2");
+                Assert.True(saved.bMax);
+                Assert.Equal(7.5, saved.MaxPres);
+                Assert.Equal(-5, saved.MinPres);
+                Ui.Click(Ui.Get<Button>(reopened, "btnDetect"));
+                UCTriggerSensor shown = Ui.Get<FlowLayoutPanel>(reopened, "flpTriggers").Controls.OfType<UCTriggerSensor>().ElementAt(1);
+                Assert.True(Ui.Get<CheckBox>(shown, "chkAlarmHigh").Checked);
+                Assert.Equal("7.5", Ui.Get<TextBox>(shown, "txtHighPresAlarm").Text);
+            }
         }
     }
 }

@@ -114,5 +114,40 @@ namespace RenroZa.Tests
                 Assert.True(s.InAlarm);
             }
         }
+
+        [Fact]
+        public void APressureAboveItsTriggerLimitStartsTheRecording()
+        {
+            COptions.SensorVariables = 2;
+            COptions.bTrigger = true;
+            COptions.TriggerOffset = 2;
+            Form_Dashboard.bFirstAlarm = Form_Dashboard.bUsed = Form_Dashboard.bRecording = false;
+            Form_Dashboard.dtStartTest = DateTime.Now;
+            BySerial("FS-1002").SensorNewName = "Inlet";
+            Form_Dashboard.triggerTable = new CAllTriggered { lT = { new CTriggered { SensorName = "Inlet", bMax = true, MaxPres = 15 } } };
+            IntPtr handle = views[2].Handle;
+            try
+            {
+                DateTime start = DateTime.Now;
+                logic.RunTests();
+                // The recording is marked on the graph through Invoke, so this thread pumps.
+                while ((DateTime.Now - start).TotalSeconds < 2)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                logic.StopStests();
+
+                Assert.True(Form_Dashboard.bRecording);
+                Assert.InRange((DateTime)Form_Dashboard.dtFirstAlarm, start.AddSeconds(-1.5), start.AddSeconds(0));
+                Assert.EndsWith("(Recording)", ((UCGraph)views[2]).Controls.Find("lblGraphs", true).Single().Text);
+            }
+            finally
+            {
+                COptions.bTrigger = false;
+                Form_Dashboard.triggerTable = new CAllTriggered();
+                Form_Dashboard.bRecording = Form_Dashboard.bFirstAlarm = false;
+            }
+        }
     }
 }
