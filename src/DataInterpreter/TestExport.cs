@@ -46,6 +46,7 @@ namespace DataInterpreter
         public static string ExportPdf(CSensorLogic test, string folder)
         {
             string path = folder + "\\" + test.TestName + ".pdf";
+            // The graph's title bar takes 79 pixels, so the chart itself is 1000 x 600.
             using (var graph = new UCGraph { Size = new Size(1000, 679) })
             using (var png = new MemoryStream())
             using (var document = new PdfDocument())
@@ -86,7 +87,6 @@ namespace DataInterpreter
                         gfx.DrawString(line, text, XBrushes.Black, 40, y);
                         y += 14;
                     }
-                    png.Position = 0;
                     XImage picture = XImage.FromStream(() => new MemoryStream(png.ToArray()));
                     double width = page.Width - 80;
                     double height = Math.Min(page.Height - y - 40, width * picture.PixelHeight / picture.PixelWidth);
