@@ -29,15 +29,23 @@ namespace RenroZa
         /// <summary>
         /// Lists the alarms of all the given sensors: new ones go on top, and the list starts
         /// again when a listed alarm is gone. Sensor threads add to dAlarm while this runs, so
-        /// each sensor's alarms are copied first.
+        /// each sensor's alarms are copied first; a copy that meets an add half done is left for
+        /// the window's next refresh.
         /// </summary>
         public void SetAlarms(IEnumerable<CSensor> sensors)
         {
             var alarms = new HashSet<CAlarm>();
-            foreach (CSensor s in sensors)
+            try
             {
-                alarms.UnionWith(s.dAlarm.Values.ToArray());
+                foreach (CSensor s in sensors)
+                    alarms.UnionWith(s.dAlarm.Values.ToArray());
             }
+            catch (Exception)
+            {
+                Form_Dashboard.SetAlarm();
+                return;
+            }
+            alarms.Remove(null);
             if (!mShown.IsSubsetOf(alarms))
                 Clear();
             foreach (CAlarm a in alarms.Where(x => !mShown.Contains(x)).OrderBy(x => x.TimeStamp))

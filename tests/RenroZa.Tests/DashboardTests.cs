@@ -122,17 +122,36 @@ namespace RenroZa.Tests
             CSensor s1 = form.mSensorLogic.dSensors["Sensor 1"];
             s1.bAlarm = true;
             s1.HighPressureAlarm = 0.5;
-
-            Press("btnStart");
-            Thread.Sleep(200);
-            Tick();
-            Press("btnStop");
-
+            COptions.PressureIntervalToMs = 1;
             var grid = Ui.Get<DataGridView>(View<UCTableAlarms>("ucTableAlarms"), "dataGridView1");
-            Assert.NotEmpty(grid.Rows.Cast<DataGridViewRow>());
+
+            // The sensor's thread adds an alarm on every reading while the window's timer lists them.
+            Press("btnStart");
+            Ui.WaitFor(() => { Tick(); return s1.dAlarm.Count >= 3000; }, "3000 alarms");
+            Press("btnStop");
+            Tick();
+
+            Assert.Equal(s1.dAlarm.Count, grid.Rows.Count);
             Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("Sensor 1", r.Cells[1].Value));
             Assert.Equal("High Limit", grid.Rows[0].Cells[3].Value);
             Assert.Empty(form.mSensorLogic.dSensors["Sensor 2"].dAlarm);
+        }
+
+        [Fact]
+        public void DetectAgainAfterTheTriggersViewWasShownReplacesItsPanels()
+        {
+            Press("btnDetect");
+            Press("btnTriggers");
+            form.Refresh();
+            var first = View<FlowLayoutPanel>("flpTriggers").Controls.OfType<UCTriggerSensor>().ToList();
+
+            Press("btnDetect");
+            form.Refresh();
+            Application.DoEvents();
+
+            var panels = View<FlowLayoutPanel>("flpTriggers").Controls.OfType<UCTriggerSensor>().ToList();
+            Assert.Equal(12, panels.Count);
+            Assert.Empty(panels.Intersect(first));
         }
 
         [Fact]

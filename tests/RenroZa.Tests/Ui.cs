@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
 
 namespace RenroZa.Tests
 {
@@ -44,6 +46,21 @@ namespace RenroZa.Tests
                 answer(dialog);
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Pumps the window's events until the condition holds; fails after a generous bound, so
+        /// a busy machine only makes it slower.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition, string what, int seconds = 60)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "waited " + seconds + " s for " + what);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         public static void SetText(Form dialog, string control, string text)
