@@ -1058,9 +1058,9 @@ namespace RenroZa
             try
             {
                 bool bTriggered = false;
-                // Matches by SensorNewName, not SensorName, so a sensor is triggered only after it
-                // has been given its display name.
-                var tr = Form_Dashboard.triggerTable.lT.FirstOrDefault(x => x.SensorName == this.SensorNewName);
+                // Matches by the name the Triggers view saves the record under: SensorNewName once
+                // the sensor is renamed, else SensorName.
+                var tr = Form_Dashboard.triggerTable.lT.FirstOrDefault(x => x.SensorName == (this.SensorNewName ?? this.SensorName));
                 if (tr == null)
                 {
                     return;

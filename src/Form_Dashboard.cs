@@ -101,8 +101,12 @@ namespace RenroZa
         }
 
         #region Views
+        /// <summary>
+        /// Shows one view; a rename made in the Sensors view reaches the other views here.
+        /// </summary>
         private void ShowView(Control view)
         {
+            mSensorLogic.DoRename();
             foreach (Control c in pnlMain.Controls)
             {
                 c.Visible = c == view;

@@ -243,8 +243,8 @@ namespace RenroZa
                 // table keyed by serial code and on the sensor itself.
                 if (frm.bZero)
                 {
-                    Form_Dashboard.dCalibrationVals[mSensor.SensorSerialCode] = mSensor.SensorPresValue;
-                    mSensor.PressCalibrationVal = mSensor.SensorPresValue;
+                    Form_Dashboard.dCalibrationVals[mSensor.SensorSerialCode] = mSensor.SensorPresValue + mSensor.PressCalibrationVal;
+                    mSensor.PressCalibrationVal = Form_Dashboard.dCalibrationVals[mSensor.SensorSerialCode];
                 }
 
                 if (frm.bReset)

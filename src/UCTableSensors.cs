@@ -252,8 +252,8 @@ namespace RenroZa
         private void btnZero_Click(object sender, EventArgs e)
         {
             // Store the Zero value in the map that stores the values;
-            Form_Dashboard.dCalibrationVals[mSensor.SensorSerialCode] = mSensor.SensorPresValue;
-            mSensor.PressCalibrationVal = mSensor.SensorPresValue;
+            Form_Dashboard.dCalibrationVals[mSensor.SensorSerialCode] = mSensor.SensorPresValue + mSensor.PressCalibrationVal;
+            mSensor.PressCalibrationVal = Form_Dashboard.dCalibrationVals[mSensor.SensorSerialCode];
         }
 
         private void pnlRight_Paint(object sender, PaintEventArgs e)

@@ -155,6 +155,43 @@ namespace RenroZa.Tests
         }
 
         [Fact]
+        public void ARenameInTheSensorsViewShowsOnTheDashboardAndGraphsTiles()
+        {
+            Press("btnDetect");
+            Press("btnSensors");
+            UCTableSensorsensor row = View<UCTableSensors>("ucTableSensors").dUCSensors["Sensor 1"];
+            Ui.AnswerNext<RenameSensor>(d => { Ui.SetText(d, "txtName", "Inlet A"); d.DialogResult = DialogResult.OK; });
+            Ui.Call(row, "pnlRight_MouseClick", row, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+
+            Press("btnDashboard");
+
+            Assert.Equal("Inlet A", Ui.Get<Label>(View<UCTableReadings>("ucTableReadings").dUCSensors["Sensor 1"], "lblSensor").Text);
+            Assert.Equal("Inlet A", Ui.Get<Label>(View<UCGraphSelection>("ucGraphSelection").dUCSensors["Sensor 1"], "lblSensor").Text);
+        }
+
+        [Fact]
+        public void ZeroPressedTwiceKeepsTheNextReadingsNearZero()
+        {
+            Press("btnDetect");
+            Press("btnStart");
+            Press("btnSensors");
+            CSensor s5 = form.mSensorLogic.dSensors["Sensor 5"];
+            Button zero = Ui.Get<Button>(View<UCTableSensors>("ucTableSensors").dUCSensors["Sensor 5"], "btnZero");
+            Ui.WaitFor(() => s5.dPairVal.Count > 5, "readings");
+            Ui.Click(zero);
+            int first = s5.dPairVal.Count;
+            Ui.WaitFor(() => s5.dPairVal.Count > first + 5, "readings after the first zero");
+
+            Ui.Click(zero);
+            int second = s5.dPairVal.Count;
+            Ui.WaitFor(() => s5.dPairVal.Count > second + 10, "readings after the second zero");
+            Press("btnStop");
+
+            // Sensor 5 reads 4.7 to 5.6 bar, so a zero that is undone reads far from 0.
+            Assert.All(s5.dPairVal.Where(p => p.Key > second + 1), p => Assert.InRange(p.Value.Val, -1, 1));
+        }
+
+        [Fact]
         public void SavedSensorSettingsAreGivenToTheSensorWithThatSerialOnDetect()
         {
             var saved = new CSensor(new CSensorLogic(), true, true, "Sensor 9", "COM9", 9, 0, "bar", "ºC", "Serial 4")

@@ -123,24 +123,28 @@ namespace RenroZa.Tests
             COptions.TriggerOffset = 2;
             Form_Dashboard.bFirstAlarm = Form_Dashboard.bUsed = Form_Dashboard.bRecording = false;
             Form_Dashboard.dtStartTest = DateTime.Now;
-            BySerial("FS-1002").SensorNewName = "Inlet";
-            Form_Dashboard.triggerTable = new CAllTriggered { lT = { new CTriggered { SensorName = "Inlet", bMax = true, MaxPres = 15 } } };
+            // The record as the Triggers view saves it for a sensor that was never renamed.
+            using (var panel = new UCTriggerSensor())
+            {
+                panel.SetSensor(BySerial("FS-1002"), null);
+                Ui.Get<System.Windows.Forms.CheckBox>(panel, "chkAlarmHigh").Checked = true;
+                Ui.Get<System.Windows.Forms.TextBox>(panel, "txtHighPresAlarm").Text = "15";
+                Form_Dashboard.triggerTable = new CAllTriggered { lT = { panel.GetTriggered() } };
+            }
+            var title = ((UCGraph)views[2]).Controls.Find("lblGraphs", true).Single();
             IntPtr handle = views[2].Handle;
             try
             {
                 DateTime start = DateTime.Now;
                 logic.RunTests();
-                // The recording is marked on the graph through Invoke, so this thread pumps.
-                while ((DateTime.Now - start).TotalSeconds < 2)
-                {
-                    System.Windows.Forms.Application.DoEvents();
-                    Thread.Sleep(20);
-                }
+                // The recording is marked on the graph through Invoke, so the wait pumps.
+                Ui.WaitFor(() => title.Text.EndsWith("(Recording)"), "the recording");
+                DateTime seen = DateTime.Now;
                 logic.StopStests();
 
                 Assert.True(Form_Dashboard.bRecording);
-                Assert.InRange((DateTime)Form_Dashboard.dtFirstAlarm, start.AddSeconds(-1.5), start.AddSeconds(0));
-                Assert.EndsWith("(Recording)", ((UCGraph)views[2]).Controls.Find("lblGraphs", true).Single().Text);
+                // Triggers wait for the run's first second; the recording starts 2 s before.
+                Assert.InRange((DateTime)Form_Dashboard.dtFirstAlarm, start.AddSeconds(-1), seen.AddSeconds(-2));
             }
             finally
             {
