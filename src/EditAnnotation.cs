@@ -136,6 +136,7 @@ namespace RenroZa
             // 
             // txtComments
             // 
+            this.txtComments.AcceptsReturn = true;
             this.txtComments.BackColor = Color.FromArgb(32, 43, 56);
             this.txtComments.BorderStyle = BorderStyle.FixedSingle;
             this.txtComments.Font = new Font("Segoe UI", 10F);

@@ -22,8 +22,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// X pixels where a zoom drag began and now is; -1 when no drag.
         /// </summary>
         private int mSelectStart = -1, mSelectEnd = -1;
+        /// <summary>
+        /// The annotation being dragged, and the mouse and its box's corner at the press.
+        /// </summary>
         private Annotation mDragged;
         private Point mDragFrom;
+        private PointF mDraggedFrom;
 
         public Chart()
         {
@@ -204,6 +208,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 {
                     mDragged = hit;
                     mDragFrom = e.Location;
+                    mDraggedFrom = hit.Bounds.Location;
                 }
             }
             else if (PlotRectangle.Contains(e.Location) && Area.CursorX.IsUserSelectionEnabled && Area.AxisX.ScaleView.Zoomable)
@@ -218,9 +223,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (mDragged != null)
             {
                 Axis axisX = mDragged.AxisX ?? Area.AxisX, axisY = mDragged.AxisY ?? Area.AxisY;
-                mDragged.X = axisX.PixelPositionToValue(mDragged.Bounds.Left + e.X - mDragFrom.X);
-                mDragged.Y = axisY.PixelPositionToValue(mDragged.Bounds.Top + e.Y - mDragFrom.Y);
-                mDragFrom = e.Location;
+                mDragged.X = axisX.PixelPositionToValue(mDraggedFrom.X + e.X - mDragFrom.X);
+                mDragged.Y = axisY.PixelPositionToValue(mDraggedFrom.Y + e.Y - mDragFrom.Y);
                 AnnotationPositionChanging?.Invoke(mDragged, new AnnotationPositionChangingEventArgs { Annotation = mDragged, NewLocationX = mDragged.X, NewLocationY = mDragged.Y });
                 Invalidate();
             }

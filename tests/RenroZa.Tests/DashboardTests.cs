@@ -87,10 +87,10 @@ namespace RenroZa.Tests
         {
             Press("btnDetect");
             Press("btnStart");
-            Thread.Sleep(300);
+            CSensor s3 = form.mSensorLogic.dSensors["Sensor 3"];
+            Ui.WaitFor(() => s3.dPairVal.Count > 5, "readings");
             Tick();
 
-            CSensor s3 = form.mSensorLogic.dSensors["Sensor 3"];
             Label value = Ui.Get<Label>(View<UCTableReadings>("ucTableReadings").dUCSensors["Sensor 3"], "lblVal");
             Assert.InRange(double.Parse(value.Text), 2.7, 3.6);
             Assert.NotEmpty(View<UCGraph>("ucGraph").GetChart().Series["Sensor 3"].Points);
@@ -98,21 +98,18 @@ namespace RenroZa.Tests
             Assert.Equal(1, Form_Dashboard.nRun);
 
             Press("btnPause");
-            Thread.Sleep(50);
             int paused = s3.dPairVal.Count;
+            // Nothing to wait for while paused: some time passes, and at most the reading that
+            // was under way at the press is stored.
             Thread.Sleep(200);
-            Assert.Equal(paused, s3.dPairVal.Count);
+            Assert.InRange(s3.dPairVal.Count, paused, paused + 1);
             Assert.Equal("Resume", Ui.Get<Button>(form, "btnPause").Text);
             Press("btnPause");
-            Thread.Sleep(100);
-            Assert.True(s3.dPairVal.Count > paused);
+            Ui.WaitFor(() => s3.dPairVal.Count > paused + 1, "readings after resuming");
 
             Press("btnStop");
-            Thread.Sleep(50);
-            int stopped = s3.dPairVal.Count;
-            Thread.Sleep(150);
+            Ui.WaitFor(() => !Ui.Get<Thread>(s3, "t").IsAlive, "the sensor's thread to end");
             Assert.Equal(0, Form_Dashboard.nRun);
-            Assert.Equal(stopped, s3.dPairVal.Count);
         }
 
         [Fact]

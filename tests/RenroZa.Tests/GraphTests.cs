@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using RenroZa;
@@ -150,11 +149,11 @@ namespace RenroZa.Tests
             var live = new CSensorLogic { ucGraph = graph };
             live.DetectSensors(false);
             live.RunTests();
-            Thread.Sleep(200);
+            Ui.WaitFor(() => live.dSensors.Values.All(s => s.dPairVal.Count > 2), "readings");
 
             DateTime restart = DateTime.Now;
             live.RestartSamples();
-            Thread.Sleep(200);
+            Ui.WaitFor(() => live.dSensors.Values.All(s => s.dPairVal.Count > 2), "readings after the restart");
             live.StopStests();
 
             foreach (CSensor s in live.dSensors.Values)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using RenroZa;
@@ -20,6 +19,7 @@ namespace RenroZa.Tests
         private readonly Form_Dashboard form;
         private readonly string todayDir = Path.Combine(Application.StartupPath, "Tests", DateTime.Now.ToString("yyyyMMdd"));
         private readonly List<string> names = new List<string>();
+        private bool commentsTakeReturn;
 
         public SavedTestsWindowTests()
         {
@@ -64,13 +64,13 @@ namespace RenroZa.Tests
         private Chart Chart => Graph.GetChart();
 
         /// <summary>
-        /// Detects, runs for a moment, plots the readings and stops.
+        /// Detects, runs until every sensor holds 60 readings, plots them and stops.
         /// </summary>
         private void Record()
         {
             Press("btnDetect");
             Press("btnStart");
-            Thread.Sleep(300);
+            Ui.WaitFor(() => form.mSensorLogic.dSensors.Values.All(s => s.dPairVal.Count >= 60), "readings");
             Ui.Call(form, "timerRun_Tick", form, EventArgs.Empty);
             Press("btnStop");
             Chart.Refresh();
@@ -84,6 +84,7 @@ namespace RenroZa.Tests
             {
                 Ui.SetText(d, "txtName", name);
                 Ui.SetText(d, "txtComments", comment);
+                commentsTakeReturn = ((TextBox)d.Controls.Find("txtComments", true).Single()).AcceptsReturn;
                 d.DialogResult = DialogResult.OK;
             });
             Press("btnSave");
@@ -117,6 +118,7 @@ namespace RenroZa.Tests
         {
             Record();
             Save("window save", "pump check");
+            Assert.True(commentsTakeReturn, "Return in the comments box starts a new line");
 
             Search(false, DateTime.Today, DateTime.Today, false, "");
             Assert.Contains(Table.tests, t => t.TestName == "window save");
@@ -148,7 +150,10 @@ namespace RenroZa.Tests
         {
             Record();
             var all = form.mSensorLogic.dSensors["Sensor 1"].dPairVal.Values.Select(v => v.dt).OrderBy(d => d).ToList();
-            DateTime from = all[all.Count / 4], to = all[all.Count / 2];
+            // The second quarter of the span that every sensor's readings cover.
+            var sensors = form.mSensorLogic.dSensors.Values;
+            DateTime first = sensors.Max(s => s.dPairVal.Values.Min(v => v.dt)), last = sensors.Min(s => s.dPairVal.Values.Max(v => v.dt));
+            DateTime from = first.AddTicks((last - first).Ticks / 4), to = first.AddTicks((last - first).Ticks / 2);
             Chart.ChartAreas[0].AxisX.ScaleView.Zoom(from.ToOADate(), to.ToOADate());
 
             Save("zoomed", "part");
@@ -187,6 +192,28 @@ namespace RenroZa.Tests
             Assert.Equal("peak", Graph.Annotations.Single().name);
             Assert.Contains(Chart.Annotations, a => a.Name == "peak" && a is RectangleAnnotation);
             Assert.True(Ui.Get<Panel>(form, "pnlGraphs").Visible);
+        }
+
+        [Fact]
+        public void ANoteDraggedInOneQuickMoveEndsWhereTheMouseEnds()
+        {
+            Record();
+            Ui.Call(Chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 400, 200, 0));
+            Ui.AnswerNext<SaveAnnotation>(d => { Ui.SetText(d, "txtName", "moved"); d.DialogResult = DialogResult.OK; });
+            Ui.Click(Ui.Get<ToolStripMenuItem>(Graph, "annotationToolStripMenuItem"));
+            Chart.Refresh();
+            RectangleAnnotation box = Chart.Annotations.OfType<RectangleAnnotation>().Single();
+            Axis axisX = Chart.ChartAreas[0].AxisX, axisY = Chart.ChartAreas[0].AxisY;
+            int left = (int)Math.Round(axisX.ValueToPixelPosition(box.X)), top = (int)Math.Round(axisY.ValueToPixelPosition(box.Y));
+
+            Ui.Call(Chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, left + 5, top + 5, 0));
+            Ui.Call(Chart, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, left - 120, top + 25, 0));
+            Ui.Call(Chart, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, left - 245, top + 45, 0));
+            Ui.Call(Chart, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, left - 245, top + 45, 0));
+
+            Assert.InRange(axisX.ValueToPixelPosition(box.X), left - 251, left - 249);
+            Assert.InRange(axisY.ValueToPixelPosition(box.Y), top + 39, top + 41);
+            Assert.Equal(box.X, Graph.Annotations.Single().X);
         }
 
         [Fact]

@@ -54,13 +54,10 @@ namespace RenroZa.Tests
             CSensor s = logic.dSensors["Sensor 3"];
 
             s.RunTests();
-            Thread.Sleep(300);
+            Ui.WaitFor(() => s.dPairVal.Count > 5, "readings");
             s.StopStests();
-            int stored = s.dPairVal.Count;
-            Thread.Sleep(100);
 
-            Assert.True(stored > 5, "stored " + stored);
-            Assert.Equal(stored, s.dPairVal.Count);
+            Ui.WaitFor(() => !Ui.Get<Thread>(s, "t").IsAlive, "the sensor's thread to end");
             var vals = s.dPairVal.Values.ToList();
             Assert.Equal(vals.Max(x => x.Val), s.SensorMaxPresValue);
             Assert.Equal(vals.Min(x => x.Val), s.SensorMinPresValue);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using RenroZa;
 using Xunit;
 
@@ -69,7 +68,7 @@ namespace RenroZa.Tests
             CSensor s = BySerial("FS-1002");
 
             s.RunTests();
-            Thread.Sleep(1500);
+            Ui.WaitFor(() => s.dPairVal.Count > 30, "streamed readings");
             s.StopStests();
 
             var values = s.dPairVal.Values.ToList();
@@ -85,7 +84,7 @@ namespace RenroZa.Tests
             COptions.SensorVariables = 2;
 
             logic.RunTests();
-            Thread.Sleep(1000);
+            Ui.WaitFor(() => logic.dSensors.Values.All(s => s.dPairVal.Count > 5), "polled readings");
             logic.StopStests();
 
             foreach (int n in new[] { 1, 2, 3 })
@@ -102,10 +101,10 @@ namespace RenroZa.Tests
         {
             COptions.SensorVariables = 2;
             logic.RunTests();
-            Thread.Sleep(500);
+            Ui.WaitFor(() => logic.dSensors.Values.All(s => s.dPairVal.Count > 0), "polled readings");
 
             devices.Dispose();
-            Thread.Sleep(1500);
+            Ui.WaitFor(() => logic.dSensors.Values.All(s => s.dAlarm.Count > 0), "the disconnections");
 
             foreach (CSensor s in logic.dSensors.Values)
             {
