@@ -15,11 +15,8 @@ namespace ZeroFormatter
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public class IndexAttribute : Attribute
     {
-        public int Index { get; }
-
         public IndexAttribute(int index)
         {
-            Index = index;
         }
     }
 

@@ -61,20 +61,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             var result = new HitTestResult { ChartArea = Area, ChartElementType = ChartElementType.Nothing };
             Rectangle plot = PlotRectangle;
+            // A note's box may hang over the axis labels; a press on it is not a press on them.
             if (Annotations.Any(a => a.Bounds.Contains(x, y)))
                 result.ChartElementType = ChartElementType.Annotation;
-            else if (plot.Contains(x, y))
-                result.ChartElementType = ChartElementType.PlottingArea;
             else if (Area != null && y >= plot.Top && y <= plot.Bottom && (x < plot.Left || x > plot.Right))
-            {
                 result.ChartElementType = ChartElementType.AxisLabels;
-                result.Axis = x < plot.Left ? Area.AxisY : Area.AxisY2;
-            }
             else if (Area != null && x >= plot.Left && x <= plot.Right && y > plot.Bottom)
-            {
                 result.ChartElementType = ChartElementType.AxisLabels;
-                result.Axis = Area.AxisX;
-            }
             return result;
         }
 
@@ -225,7 +218,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 Axis axisX = mDragged.AxisX ?? Area.AxisX, axisY = mDragged.AxisY ?? Area.AxisY;
                 mDragged.X = axisX.PixelPositionToValue(mDraggedFrom.X + e.X - mDragFrom.X);
                 mDragged.Y = axisY.PixelPositionToValue(mDraggedFrom.Y + e.Y - mDragFrom.Y);
-                AnnotationPositionChanging?.Invoke(mDragged, new AnnotationPositionChangingEventArgs { Annotation = mDragged, NewLocationX = mDragged.X, NewLocationY = mDragged.Y });
+                AnnotationPositionChanging?.Invoke(mDragged, new AnnotationPositionChangingEventArgs());
                 Invalidate();
             }
             else if (mSelectStart >= 0)

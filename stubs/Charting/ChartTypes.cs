@@ -9,13 +9,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
     public enum AxisName { X = 0, Y = 1, X2 = 2, Y2 = 3 }
     public enum AxisType { Primary, Secondary }
     public enum SeriesChartType { FastLine, Line }
-    public enum ChartValueType { Auto, Double, DateTime }
+    public enum ChartValueType { Auto, DateTime }
     public enum DateTimeIntervalType { Auto, Number }
     public enum MarkerStyle { None, Cross }
     public enum LineAnchorCapStyle { None, Arrow }
-    public enum CalloutStyle { Borderline, Rectangle }
+    public enum CalloutStyle { Borderline }
     public enum ChartImageFormat { Png }
-    public enum ChartElementType { Nothing, PlottingArea, AxisLabels, AxisTitle, Annotation }
+    public enum ChartElementType { Nothing, AxisLabels, AxisTitle, Annotation }
 
     public class SmartLabelStyle
     {
@@ -75,17 +75,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class AnnotationPositionChangingEventArgs : EventArgs
     {
-        public Annotation Annotation { get; set; }
-        public double NewLocationX { get; set; }
-        public double NewLocationY { get; set; }
         public double NewAnchorLocationX { get; set; } = double.NaN;
-        public double NewAnchorLocationY { get; set; } = double.NaN;
     }
 
     public class HitTestResult
     {
         public ChartElementType ChartElementType { get; set; }
         public ChartArea ChartArea { get; set; }
-        public Axis Axis { get; set; }
     }
 }

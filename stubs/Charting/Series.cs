@@ -13,10 +13,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public double XValue { get; set; }
         public double[] YValues { get; set; } = new double[1];
 
-        public DataPoint()
-        {
-        }
-
         public DataPoint(double xValue, double yValue)
         {
             XValue = xValue;

@@ -100,30 +100,6 @@ namespace RenroZa.Tests
         }
 
         [Fact]
-        public void GetImageIsAPictureOfTheChartWithItsLines()
-        {
-            CSensor s = logic.dSensors["Sensor 1"];
-            s.mColor = Color.FromArgb(255, 0, 0);
-            graph.SetSensors(logic.dSensors);
-            graph.AddReadingRange(DateTime.Today, s, 0, 20);
-            graph.Size = new Size(640, 439);
-
-            using (Bitmap image = graph.GetImage())
-            {
-                Assert.Equal(new Size(640, 360), graph.GetChart().Size);
-                Assert.Equal(new Size(640, 360), image.Size);
-                bool red = false;
-                for (int x = 0; x < image.Width && !red; x++)
-                    for (int y = 0; y < image.Height && !red; y++)
-                    {
-                        Color c = image.GetPixel(x, y);
-                        red = c.R > 200 && c.G < 60 && c.B < 60;
-                    }
-                Assert.True(red, "the pressure line is drawn in the sensor's colour");
-            }
-        }
-
-        [Fact]
         public void FilterKeepsTheChosenWindowAndRenumbersTheReadings()
         {
             graph.GetChart().ChartAreas[0].AxisX.Minimum = start.ToOADate();

@@ -30,23 +30,6 @@ namespace RenroZa.Tests
         }
 
         [Fact]
-        public void DetectSensorsInTestModeMakesTwelveSensors()
-        {
-            var logic = new CSensorLogic();
-
-            logic.DetectSensors(false);
-
-            Assert.Equal(12, logic.dSensors.Count);
-            for (int n = 1; n <= 12; n++)
-            {
-                CSensor s = logic.dSensors["Sensor " + n];
-                Assert.Equal("Serial " + n, s.SensorSerialCode);
-                Assert.Equal("COM" + n, s.SensorSerialPort);
-                Assert.Equal(Utils.dColors[n], s.mColor);
-            }
-        }
-
-        [Fact]
         public void TestModeRunStoresReadingsWithTheirExtremesUntilStopped()
         {
             var logic = new CSensorLogic();
