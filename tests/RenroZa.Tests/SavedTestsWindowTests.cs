@@ -90,6 +90,16 @@ namespace RenroZa.Tests
             Press("btnSave");
         }
 
+        /// <summary>
+        /// Makes a note at (400, 200) the way the graph's context menu makes one.
+        /// </summary>
+        private void MakeNote(string name)
+        {
+            Ui.Call(Chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 400, 200, 0));
+            Ui.AnswerNext<SaveAnnotation>(d => { Ui.SetText(d, "txtName", name); d.DialogResult = DialogResult.OK; });
+            Ui.Click(Ui.Get<ToolStripMenuItem>(Graph, "annotationToolStripMenuItem"));
+        }
+
         private void Search(bool bDate, DateTime from, DateTime to, bool bComments, string text)
         {
             Ui.Get<CheckBox>(form, "chkDate").Checked = bDate;
@@ -171,10 +181,7 @@ namespace RenroZa.Tests
         public void LoadBringsTheSensorsReadingsAndNotesBackOntoTheGraph()
         {
             Record();
-            // A note made the way the graph's context menu makes one.
-            Ui.Call(Chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 400, 200, 0));
-            Ui.AnswerNext<SaveAnnotation>(d => { Ui.SetText(d, "txtName", "peak"); d.DialogResult = DialogResult.OK; });
-            Ui.Click(Ui.Get<ToolStripMenuItem>(Graph, "annotationToolStripMenuItem"));
+            MakeNote("peak");
             Assert.Equal("peak", Graph.Annotations.Single().name);
             Save("loaded", "again");
             CSensorLogic live = form.mSensorLogic;
@@ -198,9 +205,7 @@ namespace RenroZa.Tests
         public void ANoteDraggedInOneQuickMoveEndsWhereTheMouseEnds()
         {
             Record();
-            Ui.Call(Chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 400, 200, 0));
-            Ui.AnswerNext<SaveAnnotation>(d => { Ui.SetText(d, "txtName", "moved"); d.DialogResult = DialogResult.OK; });
-            Ui.Click(Ui.Get<ToolStripMenuItem>(Graph, "annotationToolStripMenuItem"));
+            MakeNote("moved");
             Chart.Refresh();
             RectangleAnnotation box = Chart.Annotations.OfType<RectangleAnnotation>().Single();
             Axis axisX = Chart.ChartAreas[0].AxisX, axisY = Chart.ChartAreas[0].AxisY;
