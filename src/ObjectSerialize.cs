@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading.Tasks;
 using System.Windows.Forms.VisualStyles;
@@ -96,12 +97,12 @@ namespace RenroZa
 
             using (System.IO.MemoryStream memStream = new System.IO.MemoryStream())
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binformat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binformat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new StoredTypesBinder() };
                 byte[] bytestosave = ObjectSerialize.Decompress(bytes);
 
                 memStream.Write(bytestosave, 0, bytestosave.Length);
                 memStream.Seek(0, System.IO.SeekOrigin.Begin);
-                ret = (CSensorLogic)binformat.UnsafeDeserialize(memStream, null);
+                ret = (CSensorLogic)binformat.Deserialize(memStream);
 
                 foreach (var serial in ret.dSensors.Keys)
                 {
@@ -119,7 +120,7 @@ namespace RenroZa
             try
             {
                 if (obj == null) { return null; }
-                string sBaseDir = System.Windows.Forms.Application.StartupPath + "\\Tests\\" + DateTime.Now.ToString("yyyyMMdd") + "\\" + obj.TestName;
+                string sBaseDir = System.Windows.Forms.Application.StartupPath + "\\Tests\\" + obj.StartTime.ToString("yyyyMMdd") + "\\" + obj.TestName;
                 System.IO.Directory.CreateDirectory(sBaseDir);
 
                 string sXMLFilePath = sBaseDir + "\\details.xml";
@@ -160,12 +161,12 @@ namespace RenroZa
                 byte[] bytes = System.IO.File.ReadAllBytes(sFileName);
                 using (System.IO.MemoryStream memStream = new System.IO.MemoryStream())
                 {
-                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binformat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binformat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new StoredTypesBinder() };
                     byte[] bytestosave = ObjectSerialize.Decompress(bytes);
 
                     memStream.Write(bytestosave, 0, bytestosave.Length);
                     memStream.Seek(0, System.IO.SeekOrigin.Begin);
-                    return binformat.UnsafeDeserialize(memStream, null); 
+                    return binformat.Deserialize(memStream);
                 }
             }
             catch(Exception exc)
@@ -296,19 +297,25 @@ namespace RenroZa
 
                         foreach (var sFile in sFiles)
                         {
-                            using (System.IO.FileStream reader = System.IO.File.OpenRead(sFile))
+                            // A details file that can't be read is skipped, so the other tests
+                            // are still listed.
+                            try
                             {
-                                System.Xml.Serialization.XmlSerializer x = new System.Xml.Serialization.XmlSerializer(typeof(CTest));
-                                var ltest = x.Deserialize(reader) as CTest;
-                                ltest.SubPath = subdir;
+                                using (System.IO.FileStream reader = System.IO.File.OpenRead(sFile))
+                                {
+                                    System.Xml.Serialization.XmlSerializer x = new System.Xml.Serialization.XmlSerializer(typeof(CTest));
+                                    var ltest = x.Deserialize(reader) as CTest;
+                                    ltest.SubPath = subdir;
 
-                                string sComments = "";
-                                foreach (var line in ltest.TestComments) { sComments += line + " "; }
+                                    string sComments = "";
+                                    foreach (var line in ltest.TestComments) { sComments += line + " "; }
 
-                                if (bComments && !sComments.ToLower().Contains(testComments.ToLower())) { continue; }
+                                    if (bComments && !sComments.ToLower().Contains(testComments.ToLower())) { continue; }
 
-                                ctests.Add(ltest);
+                                    ctests.Add(ltest);
+                                }
                             }
+                            catch (InvalidOperationException) { }
                         }
 
                     }
@@ -319,6 +326,34 @@ namespace RenroZa
             catch (Exception exc)
             {
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// Lets the formatter make only what the program stores: its own classes and the
+        /// framework's primitives, strings, dates, colours, bitmaps and generic collections of
+        /// these. A file naming any other type is refused.
+        /// </summary>
+        private sealed class StoredTypesBinder : SerializationBinder
+        {
+            private static readonly HashSet<Type> StoredTypes = new HashSet<Type> { typeof(string), typeof(DateTime), typeof(System.Drawing.Color), typeof(System.Drawing.Bitmap) };
+            private static readonly HashSet<Type> StoredGenerics = new HashSet<Type> { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), EqualityComparer<string>.Default.GetType().GetGenericTypeDefinition(), EqualityComparer<object>.Default.GetType().GetGenericTypeDefinition() };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsStored(type))
+                    throw new SerializationException("A stored file may not hold " + typeName);
+                return type;
+            }
+
+            private static bool IsStored(Type type)
+            {
+                if (type.IsArray)
+                    return IsStored(type.GetElementType());
+                if (type.IsGenericType)
+                    return StoredGenerics.Contains(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(IsStored);
+                return type.Assembly == typeof(ObjectSerialize).Assembly || type.IsPrimitive || StoredTypes.Contains(type);
             }
         }
 
@@ -368,11 +403,11 @@ namespace RenroZa
     public class CPairVal
     {
         [Index(0)]
-        public DateTime dt { get; set; }
+        public virtual DateTime dt { get; set; }
         [Index(1)]
-        public double Val { get; set; }
+        public virtual double Val { get; set; }
         [Index(2)]
-        public double ValTemp { get; set; }
+        public virtual double ValTemp { get; set; }
 
         public CPairVal(DateTime l_dt, double l_Val, double l_ValTemp)
         {

@@ -11,13 +11,13 @@ namespace RenroZa
     {
         /// <summary>
         /// ZeroFormatter matches members by Index, so renumbering or reusing an index breaks saved
-        /// data.
+        /// data, and it needs its members virtual.
         /// </summary>
         [Index(0)]
-        public double Min { get; set; }
+        public virtual double Min { get; set; }
         [Index(1)]
-        public double Max { get; set; }
+        public virtual double Max { get; set; }
         [Index(2)]
-        public double R { get; set; }
+        public virtual double R { get; set; }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using RenroZa;
 using Xunit;
@@ -74,6 +76,23 @@ namespace RenroZa.Tests
             Assert.Equal(25, s2.dPairVal[5].ValTemp);
             Assert.Equal("note", loaded.Annotations.Single().name);
             Assert.Equal(new[] { "a", "b" }, loaded.mTest.Annotations.Single().comments);
+        }
+
+        [Fact]
+        public void AFileHoldingATypeTheProgramDoesNotStoreIsRefused()
+        {
+            string dir = Path.Combine(testsDir, "20310101", "foreign");
+            written.Add(dir);
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "test.dat");
+            using (var ms = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(ms, new Version(1, 2));
+                File.WriteAllBytes(file, ObjectSerialize.Compress(ms.ToArray()));
+            }
+
+            Assert.Null(ObjectSerialize.DeSerialize(file));
+            Assert.Throws<SerializationException>(() => ObjectSerialize.DeSerializeN(file));
         }
 
         [Fact]
