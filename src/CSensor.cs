@@ -309,7 +309,7 @@ namespace RenroZa
         }
         /// <summary>
         /// Returns true only when the serial query succeeds. On any exception SensorSerialCode
-        /// falls back to the sensor number and the port is not closed here.
+        /// falls back to the sensor number and the port is closed.
         /// </summary>
         public bool ReadSerial()
         {
@@ -343,6 +343,12 @@ namespace RenroZa
             }
             catch (Exception ex)
             {
+                try
+                {
+                    mSerialPort.Close();
+                    mSerialPort.Dispose();
+                }
+                catch { }
                 SensorSerialCode = SensorNumber.ToString();
                 return false;
             }
@@ -377,6 +383,12 @@ namespace RenroZa
             }
             catch
             {
+                try
+                {
+                    mSerialPort.Close();
+                    mSerialPort.Dispose();
+                }
+                catch { }
                 value = double.MinValue;
             }
             return value;
@@ -551,6 +563,13 @@ namespace RenroZa
                 {
                     Console.WriteLine("--Sensor " + SensorNewName + "- ERROR2: " + ex.ToString());
                 }
+                // The port could not be opened or unlocked: recorded as a disconnection too, unless
+                // the stop aborted the thread.
+                if (ex is ThreadAbortException) return;
+                InAlarm = true;
+                dAlarm[dAlarm.Count] = new CAlarm(SensorName, SensorSerialCode, "Disconnection", "-", 0, this.lastRead, circle);
+                nCountAlarm++;
+                Form_Dashboard.SetAlarm();
             }
         }
         /// <summary>
@@ -633,10 +652,10 @@ namespace RenroZa
                                 {
                                     lastT = 0;
                                 }
-                                // Timestamps are the wall-clock start plus stopwatch ticks, so
-                                // they stay monotonic even if the system clock changes. This
-                                // assumes stopwatch ticks match DateTime ticks of 100 ns.
-                                this.lastRead = dtStart.AddTicks(stopwatch.ElapsedTicks);
+                                // Timestamps are the wall-clock start plus the stopwatch's
+                                // elapsed time, so they stay monotonic even if the system clock
+                                // changes.
+                                this.lastRead = dtStart.Add(stopwatch.Elapsed);
 
                                 // With no interval and not mode 2, mode 1 ends up with temperature
                                 // only and pressure at 0. Mode 0 cannot reach this loop through
@@ -700,11 +719,10 @@ namespace RenroZa
                                 }
                                 nCount++;
                                 nCountRead++;
-                                // Limit alarms start only after AlarmDelay seconds and only when
-                                // that option is on. In this loop no alarm check happens while
-                                // bAlarmDelay is false. Trigger checks always wait for the first
-                                // second.
-                                if (stopwatch.ElapsedMilliseconds - FirstEllapsedMilli > COptions.AlarmDelay * 1000 && COptions.bAlarmDelay)
+                                // With the alarm delay on, limit alarms start only after
+                                // AlarmDelay seconds; with it off, at once. Trigger checks always
+                                // wait for the first second.
+                                if (!COptions.bAlarmDelay || stopwatch.ElapsedMilliseconds - FirstEllapsedMilli > COptions.AlarmDelay * 1000)
                                 {
                                     CheckAlarm();
                                 }
@@ -749,7 +767,7 @@ namespace RenroZa
                         {
                             if (Form_Dashboard.nPause == 0)
                             {
-                                this.lastRead = dtStart.AddTicks(stopwatch.ElapsedTicks);
+                                this.lastRead = dtStart.Add(stopwatch.Elapsed);
                                 SensorPresValue = Utils.GetRandomNumber(dRandomSeedLow, dRandomSeedHigh) - PressCalibrationVal;
                                 SensorTempValue = SensorPresValue + 20;
                                 SetMinMax();
@@ -779,7 +797,13 @@ namespace RenroZa
             }
             catch (Exception ex)
             {
-
+                // The port could not be opened or unlocked: recorded as a disconnection too, unless
+                // the stop aborted the thread.
+                if (ex is ThreadAbortException) return;
+                InAlarm = true;
+                dAlarm[dAlarm.Count] = new CAlarm(SensorName, SensorSerialCode, "Disconnection", "-", 0, this.lastRead, circle);
+                nCountAlarm++;
+                Form_Dashboard.SetAlarm();
             }
         }
         private void DataError(object sender, SerialErrorReceivedEventArgs e)
@@ -844,7 +868,7 @@ namespace RenroZa
                                 continue;
                             }
                             byte[] bytes = new byte[4096];
-                            parentPort.Read(bytes, 0, avaiBytes);
+                            avaiBytes = parentPort.Read(bytes, 0, avaiBytes);
                             for (int j = 0; j < avaiBytes; j++)
                             {
                                 if (!bRun) break;
@@ -1010,7 +1034,7 @@ namespace RenroZa
                     nCount++;
                     nCountRead++;
                 }
-                if (stopwatch.ElapsedMilliseconds - FirstEllapsedMilli > COptions.AlarmDelay * 1000 && COptions.bAlarmDelay)
+                if (!COptions.bAlarmDelay || stopwatch.ElapsedMilliseconds - FirstEllapsedMilli > COptions.AlarmDelay * 1000)
                 {
                     CheckAlarm();
                 }

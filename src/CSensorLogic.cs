@@ -460,13 +460,12 @@ namespace RenroZa
                     lock (CSensor._lockerSensor)
                     {
                         // The new axis start is taken from the last reading of the last sensor in
-                        // the dictionary. It is read before that sensor's data is cleared. If any
-                        // sensor has no readings, this throws, and the catch leaves the chart
-                        // updates suspended.
+                        // the dictionary. It is read before that sensor's data is cleared. If that
+                        // sensor has no readings, there is no start and the chart scales itself.
                         pair = dSensors.Values.LastOrDefault().dPairVal.LastOrDefault().Value;
                         // With time zero on start enabled, the axis restarts at today's midnight.
                         // This matches the midnight check in Filter.
-                        last = (Form_Dashboard.bTimeZeroOnStartTest ? start : pair.dt);
+                        last = (Form_Dashboard.bTimeZeroOnStartTest ? start : pair?.dt);
 
                         // Readings are cleared under the sensor lock so the reading side never
                         // writes into a dictionary that is being replaced.
@@ -670,7 +669,7 @@ namespace RenroZa
                     // not stop the alarm check in the others.
                     foreach (CSensor s in this.dSensors.Values)
                     {
-                        if(this.ucGraphSelection.dUCSensors[s.SensorName].bSelected)
+                        if(this.ucGraphSelection.dUCSensors.ContainsKey(s.SensorName) && this.ucGraphSelection.dUCSensors[s.SensorName].bSelected)
                         {
                             try
                             {
@@ -1023,10 +1022,8 @@ namespace RenroZa
 
                     s.nCountAlarm = s.dAlarm.Count();
                     s.nCountRead = s.dPairVal.Count();
-                    // Max throws InvalidOperationException when a sensor has no readings left in
-                    // the range. The first pass only guards against this for the first empty
-                    // sensor it finds.
-                    s.lastRead = s.dPairVal.Max(x => x.Value.dt);
+                    // A sensor with no readings left in the range keeps its last-read time.
+                    s.lastRead = s.dPairVal.Select(x => x.Value.dt).DefaultIfEmpty(s.lastRead).Max();
                     // The last-read counter is set equal to the read count, so the next chart
                     // update sees no new readings to plot for this window.
                     s.nLastCountRead = s.nCountRead;

@@ -241,9 +241,13 @@ namespace RenroZa
             mSensorLogic.ResetAlarms();
         }
 
+        /// <summary>
+        /// Restarts the samples of a run; with no run, the sensors are not started behind Start.
+        /// </summary>
         private void btnRestart_Click(object sender, EventArgs e)
         {
-            mSensorLogic.RestartSamples();
+            if (nRun == 1)
+                mSensorLogic.RestartSamples();
         }
 
         private void timerRun_Tick(object sender, EventArgs e)

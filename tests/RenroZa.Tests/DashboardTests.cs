@@ -113,6 +113,16 @@ namespace RenroZa.Tests
         }
 
         [Fact]
+        public void RestartWithoutARunStartsNoSensor()
+        {
+            Press("btnDetect");
+
+            Press("btnRestart");
+
+            Assert.All(form.mSensorLogic.dSensors.Values, s => Assert.Null(Ui.Get<Thread>(s, "t")));
+        }
+
+        [Fact]
         public void ASensorAboveItsAlarmLimitShowsInTheAlarmsList()
         {
             Press("btnDetect");

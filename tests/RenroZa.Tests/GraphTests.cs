@@ -116,6 +116,20 @@ namespace RenroZa.Tests
         }
 
         [Fact]
+        public void FilterWithASensorThatHasNoReadingsKeepsTheOthersReadings()
+        {
+            graph.GetChart().ChartAreas[0].AxisX.Minimum = start.ToOADate();
+            logic.dSensors["Sensor 2"].dPairVal.Clear();
+
+            logic.Filter(start.AddSeconds(0.5).ToOADate(), start.AddSeconds(1.0).ToOADate());
+
+            // No reading of Sensor 2 lies in the window, so it moves to the test's start.
+            Assert.Equal(start.AddSeconds(0.5), logic.dSensors["Sensor 1"].dPairVal[5].dt);
+            Assert.Equal(6, logic.dSensors["Sensor 1"].nCountRead);
+            Assert.Empty(logic.dSensors["Sensor 2"].dPairVal);
+        }
+
+        [Fact]
         public void RestartSamplesClearsTheReadingsAndRestartsTheSensors()
         {
             COptions.bTest = true;
@@ -123,7 +137,8 @@ namespace RenroZa.Tests
             Form_Dashboard.nPause = 0;
             var live = new CSensorLogic { ucGraph = graph };
             live.DetectSensors(false);
-            live.RunTests();
+            // A restart before any reading starts them too.
+            live.RestartSamples();
             Ui.WaitFor(() => live.dSensors.Values.All(s => s.dPairVal.Count > 2), "readings");
 
             DateTime restart = DateTime.Now;

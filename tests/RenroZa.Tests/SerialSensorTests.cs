@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using RenroZa;
 using Xunit;
@@ -53,6 +54,9 @@ namespace RenroZa.Tests
             Assert.Equal("Temp Range: [-20, 80]", s2.TempRange);
             Assert.Equal(200, s2.PRange.R);
             Assert.DoesNotContain(logic.dSensors.Values, s => s.SensorSerialPort == "/dev/ttyS0");
+            // The silent port's failed query closed it again.
+            var ls = new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd") { UseShellExecute = false, RedirectStandardOutput = true };
+            Assert.DoesNotContain("/dev/ttyS0", Process.Start(ls).StandardOutput.ReadToEnd());
         }
 
         [Fact]
@@ -97,7 +101,7 @@ namespace RenroZa.Tests
         }
 
         [Fact]
-        public void UnpluggingTheSensorsDuringARunRecordsOneDisconnectionEach()
+        public void UnpluggedSensorsRecordADisconnectionDuringARunAndAtTheNextStart()
         {
             COptions.SensorVariables = 2;
             logic.RunTests();
@@ -112,6 +116,28 @@ namespace RenroZa.Tests
                 Assert.Equal("Disconnection", alarm.Kind);
                 Assert.True(s.InAlarm);
             }
+
+            // Started again with the sensors gone, each port fails to open.
+            logic.StopStests();
+            logic.RunTests();
+            Ui.WaitFor(() => logic.dSensors.Values.All(s => s.dAlarm.Count == 2), "the failed opens");
+            Assert.All(logic.dSensors.Values, s => Assert.Equal("Disconnection", s.dAlarm[1].Kind));
+        }
+
+        [Fact]
+        public void WithTheAlarmDelayOffAPolledRunRaisesLimitAlarms()
+        {
+            COptions.SensorVariables = 2;
+            COptions.bAlarmDelay = false;
+            CSensor s = BySerial("FS-1001");
+            s.bAlarm = true;
+            s.HighPressureAlarm = 5;
+
+            s.RunTests();
+            Ui.WaitFor(() => s.dAlarm.Count > 0, "a limit alarm");
+            s.StopStests();
+
+            Assert.Equal("High Limit", s.dAlarm[0].Kind);
         }
 
         [Fact]
