@@ -181,18 +181,12 @@ namespace RenroZa
         }
 
         /// <summary>
-        /// One trigger panel per sensor, with the limits saved under its display name. An old
-        /// panel's Dispose frees its image list but only takes its children off, and under Mono
-        /// those still paint, so they are disposed first.
+        /// One trigger panel per sensor, with the limits saved under its display name.
         /// </summary>
         private void SetTriggers()
         {
             foreach (Control c in flpTriggers.Controls.Cast<Control>().ToList())
-            {
-                foreach (Control child in c.Controls.Cast<Control>().ToList())
-                    child.Dispose();
                 c.Dispose();
-            }
             foreach (CSensor s in mSensorLogic.dSensors.Values)
             {
                 UCTriggerSensor uc = new UCTriggerSensor();

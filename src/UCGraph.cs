@@ -176,7 +176,9 @@ namespace RenroZa
             using (MemoryStream ms = new MemoryStream())
             {
                 chart1.SaveImage(ms, ChartImageFormat.Png);
-                image = new Bitmap(ms);
+                // A copy, since a bitmap read from a stream needs the stream while it lives.
+                using (Bitmap fromStream = new Bitmap(ms))
+                    image = new Bitmap(fromStream);
             }
             return image;
         }
@@ -395,7 +397,7 @@ namespace RenroZa
                 {
                 }
             }
-            chart1.ChartAreas[0].AxisY.Maximum = max;
+            chart1.ChartAreas[0].AxisY.Maximum = CSensor.ConvertUnits(max);
             chart1.ChartAreas[0].AxisY.IsStartedFromZero = true;
             // NaN limits and zero intervals return the X axis and its grid to automatic.
             chart1.ChartAreas[0].AxisX.Minimum = double.NaN;

@@ -131,22 +131,25 @@ namespace RenroZa
         {
             if (this.InvokeRequired)
             {
-                if (COptions.SensorVariables == 0 || COptions.SensorVariables == 2)
+                this.Invoke((Action)(() =>
                 {
-                    lblVal.Text = CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat());
-                    lblVal.Refresh();
+                    if (COptions.SensorVariables == 0 || COptions.SensorVariables == 2)
+                    {
+                        lblVal.Text = CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat());
+                        lblVal.Refresh();
 
-                    lblMax.Text = CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat());
-                    lblMin.Text = CSensor.ConvertUnits(mSensor.SensorMinPresValue).ToString(COptions.GetPressureFormat());
-                    lblMax.Refresh();
-                    lblMin.Refresh();
-                }
+                        lblMax.Text = CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat());
+                        lblMin.Text = CSensor.ConvertUnits(mSensor.SensorMinPresValue).ToString(COptions.GetPressureFormat());
+                        lblMax.Refresh();
+                        lblMin.Refresh();
+                    }
 
-                if (COptions.SensorVariables == 1 || COptions.SensorVariables == 2)
-                {
-                    lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
-                    lblTemp.Refresh();
-                }
+                    if (COptions.SensorVariables == 1 || COptions.SensorVariables == 2)
+                    {
+                        lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
+                        lblTemp.Refresh();
+                    }
+                }));
             }
             else
             {
@@ -285,6 +288,7 @@ namespace RenroZa
 
                 mSensorLogic.ucGraph.SetChanges(mSensor);
             }
+            frm.Dispose();
         }
 
         public void CheckImageName()

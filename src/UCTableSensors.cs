@@ -231,13 +231,13 @@ namespace RenroZa
         /// </summary>
         private void pnlRight_MouseClick(object sender, MouseEventArgs e)
         {
-            RenameSensor frmRenameSensor = new RenameSensor();
-            if (frmRenameSensor.ShowDialog() == DialogResult.OK)
-            {
-                mSensor.SensorNewName = frmRenameSensor.GetName();
-                lblSensor.Text = mSensor.SensorNewName;
-                mSensor.bRenamed = true;
-            }
+            using (RenameSensor frmRenameSensor = new RenameSensor())
+                if (frmRenameSensor.ShowDialog() == DialogResult.OK)
+                {
+                    mSensor.SensorNewName = frmRenameSensor.GetName();
+                    lblSensor.Text = mSensor.SensorNewName;
+                    mSensor.bRenamed = true;
+                }
 
         }
 
@@ -271,15 +271,14 @@ namespace RenroZa
             {
                 components.Dispose();
             }
-            // Controls are detached before the base dispose runs, and any error while doing so is
-            // ignored.
+            // The base dispose disposes the child controls; they are detached after it, and any
+            // error while doing so is ignored.
+            base.Dispose(disposing);
             try
             {
                 this.Controls.Clear();
             }
             catch { };
-
-            base.Dispose(disposing);
         }
 
         #region Designer Code
@@ -675,14 +674,13 @@ namespace RenroZa
             {
                 components.Dispose();
             }
-            // Same detach step as in the row control, before the base dispose runs.
+            // Same detach step as in the row control, after the base dispose runs.
+            base.Dispose(disposing);
             try
             {
                 this.Controls.Clear();
             }
             catch { };
-
-            base.Dispose(disposing);
         }
 
         #region Component Designer generated code

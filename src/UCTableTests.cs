@@ -66,8 +66,8 @@ namespace RenroZa
         {
             dataGridView1.Rows.Add(null, "", "", "", "", "");
             // Row 0 is a zero-height placeholder that stays at index 0 after every Clear.
-            // SortCompare and CellPainting both skip it by index, so real tests always start at
-            // row 1.
+            // SortCompare keeps it first and CellPainting skips it by index, so real tests always
+            // start at row 1.
             dataGridView1.Rows[0].Height = 0;
             System.Drawing.Bitmap b = new System.Drawing.Bitmap(9, 9);
             using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(b))
@@ -132,6 +132,8 @@ namespace RenroZa
         {
             try
             {
+                // The placeholder's own bitmap goes with it.
+                (dataGridView1.Rows[0].Cells[0].Value as System.Drawing.Image)?.Dispose();
                 dataGridView1.Rows.Clear();
             }
             catch { }
@@ -167,10 +169,10 @@ namespace RenroZa
                 // added to the grid. Reordering the columns changes which action runs.
                 if (e.ColumnIndex == 6)
                 {
-                    FormDelete dialog = new FormDelete();
-                    // Any result other than Cancel from the dialog proceeds with the deletion.
-                    if (dialog.ShowDialog() == DialogResult.Cancel)
-                        return;
+                    using (FormDelete dialog = new FormDelete())
+                        // Any result other than Cancel from the dialog proceeds with the deletion.
+                        if (dialog.ShowDialog() == DialogResult.Cancel)
+                            return;
 
                     CTest t = (CTest)(parentGrid.Rows[e.RowIndex].Cells[0]).Tag;
                     
@@ -242,12 +244,19 @@ namespace RenroZa
         {
             try
             {
-                // Marking a comparison that involves row 0 as handled, without setting SortResult,
-                // leaves the result as equal instead of using the default comparison.
+                // A comparison that involves row 0 puts it first in either direction; the grid
+                // turns SortResult round when it sorts descending.
+                int first = dataGridView1.SortOrder == SortOrder.Descending ? 1 : -1;
                 if (e.RowIndex1 == 0)
+                {
+                    e.SortResult = first;
                     e.Handled = true;
+                }
                 if (e.RowIndex2 == 0)
+                {
+                    e.SortResult = e.RowIndex1 == 0 ? 0 : -first;
                     e.Handled = true;
+                }
             }
             catch (Exception x)
             {
@@ -322,14 +331,14 @@ namespace RenroZa
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
             try
             {
-                // Child controls are detached before base disposal. Any exception from this is
-                // ignored.
+                // Child controls are detached after base disposal has disposed them. Any
+                // exception from this is ignored.
                 this.Controls.Clear();
             }
             catch { }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

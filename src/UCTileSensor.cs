@@ -73,7 +73,7 @@ namespace RenroZa
 
                 lblVal.Text = (COptions.SensorVariables == 0) ?
                     CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat()) :
-                    CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetPressureFormat());
+                    CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
             }
             else
             {
@@ -82,7 +82,7 @@ namespace RenroZa
                 lblVal.Text = CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat());
 
                 lblUnitsTemp.Text = mSensor.SensorTempUnits;
-                lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetPressureFormat());
+                lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
             }
         }
 
@@ -127,41 +127,44 @@ namespace RenroZa
         {
             if (this.InvokeRequired)
             {
-                if (COptions.SensorVariables != 2)
+                this.Invoke((Action)(() =>
                 {
-                    tblBottom.Visible = false;
-                    lblVal.Text = (COptions.SensorVariables == 0) ?
-                        CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat()) :
-                        CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetPressureFormat());
+                    if (COptions.SensorVariables != 2)
+                    {
+                        tblBottom.Visible = false;
+                        lblVal.Text = (COptions.SensorVariables == 0) ?
+                            CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat()) :
+                            CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
 
 
-                    lblMax.Text = (COptions.SensorVariables == 0) ?
-                        CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat()) :
-                        CSensor.ConvertUnits(mSensor.SensorMaxTempValue).ToString(COptions.GetTempFormat());
+                        lblMax.Text = (COptions.SensorVariables == 0) ?
+                            CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat()) :
+                            CSensor.ConvertUnitsTemp(mSensor.SensorMaxTempValue).ToString(COptions.GetTempFormat());
 
-                    lblMin.Text = (COptions.SensorVariables == 0) ?
-                        CSensor.ConvertUnits(mSensor.SensorMinPresValue).ToString(COptions.GetPressureFormat()) :
-                        CSensor.ConvertUnits(mSensor.SensorMinTempValue).ToString(COptions.GetTempFormat());
-                }
-                else
-                {
-                    tblBottom.Visible = true;
-                    lblVal.Text = CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat());
-                    lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetPressureFormat());
-                    // Refresh repaints at once instead of waiting for the message loop, so a new
-                    // reading appears even while the UI thread is busy.
-                    lblTemp.Refresh();
+                        lblMin.Text = (COptions.SensorVariables == 0) ?
+                            CSensor.ConvertUnits(mSensor.SensorMinPresValue).ToString(COptions.GetPressureFormat()) :
+                            CSensor.ConvertUnitsTemp(mSensor.SensorMinTempValue).ToString(COptions.GetTempFormat());
+                    }
+                    else
+                    {
+                        tblBottom.Visible = true;
+                        lblVal.Text = CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat());
+                        lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
+                        // Refresh repaints at once instead of waiting for the message loop, so a new
+                        // reading appears even while the UI thread is busy.
+                        lblTemp.Refresh();
 
-                    lblMax.Text = CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat());
+                        lblMax.Text = CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat());
 
-                    // In mode 2 the max and min labels show only pressure extremes; temperature
-                    // has no max or min on the tile.
-                    lblMin.Text = CSensor.ConvertUnits(mSensor.SensorMinPresValue).ToString(COptions.GetPressureFormat());
-                }
+                        // In mode 2 the max and min labels show only pressure extremes; temperature
+                        // has no max or min on the tile.
+                        lblMin.Text = CSensor.ConvertUnits(mSensor.SensorMinPresValue).ToString(COptions.GetPressureFormat());
+                    }
 
-                lblVal.Refresh();
-                lblMax.Refresh();
-                lblMin.Refresh();
+                    lblVal.Refresh();
+                    lblMax.Refresh();
+                    lblMin.Refresh();
+                }));
             }
             else
             {
@@ -170,22 +173,22 @@ namespace RenroZa
                     tblBottom.Visible = false;
                     lblVal.Text = (COptions.SensorVariables == 0) ?
                         CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat()) :
-                        CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetPressureFormat());
+                        CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
 
 
                     lblMax.Text = (COptions.SensorVariables == 0) ?
                         CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat()) :
-                        CSensor.ConvertUnits(mSensor.SensorMaxTempValue).ToString(COptions.GetTempFormat());
+                        CSensor.ConvertUnitsTemp(mSensor.SensorMaxTempValue).ToString(COptions.GetTempFormat());
 
                     lblMin.Text = (COptions.SensorVariables == 0) ?
                         CSensor.ConvertUnits(mSensor.SensorMinPresValue).ToString(COptions.GetPressureFormat()) :
-                        CSensor.ConvertUnits(mSensor.SensorMinTempValue).ToString(COptions.GetTempFormat());
+                        CSensor.ConvertUnitsTemp(mSensor.SensorMinTempValue).ToString(COptions.GetTempFormat());
                 }
                 else
                 {
                     tblBottom.Visible = true;
                     lblVal.Text = CSensor.ConvertUnits(mSensor.SensorPresValue).ToString(COptions.GetPressureFormat());
-                    lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetPressureFormat());
+                    lblTemp.Text = CSensor.ConvertUnitsTemp(mSensor.SensorTempValue).ToString(COptions.GetTempFormat());
                     lblTemp.Refresh();
 
                     lblMax.Text = CSensor.ConvertUnits(mSensor.SensorMaxPresValue).ToString(COptions.GetPressureFormat());

@@ -101,11 +101,12 @@ namespace RenroZa
 
         public CTriggered GetTriggered()
         {
-            // A fresh record is built here, so sensor name and flags come from the controls;
-            // SensorSerial set in SetSensor is not carried over.
+            // A fresh record is built here, so sensor name and flags come from the controls and
+            // the serial from the sensor.
             t = new CTriggered();
             t.bMax = chkAlarmHigh.Checked;
             t.SensorName = lblSensor.Text;
+            t.SensorSerial = mSensor.SensorSerialCode;
             t.bMin = chkAlarmLow.Checked;
             // double.Parse uses the current culture and throws FormatException on empty or
             // non-numeric text, so the caller gets an exception rather than a record.
@@ -125,13 +126,13 @@ namespace RenroZa
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
             try
             {
-                // Removes child controls before the base dispose runs.
+                // Removes child controls after the base dispose has disposed them.
                 this.Controls.Clear();                  // UserControl soll alle Controls entfernen lassen
             }
             catch { };
-            base.Dispose(disposing);
         }
 
 

@@ -162,6 +162,65 @@ namespace RenroZa.Tests
         }
 
         [Fact]
+        public void TilesUpdatedFromASensorThreadChangeTheirLabelsOnTheWindowsThread()
+        {
+            Press("btnDetect");
+            Press("btnGraphs");
+            Press("btnDashboard");
+            form.mSensorLogic.dSensors["Sensor 3"].SensorPresValue = 3.25;
+            UCTileSensor tile = View<UCTableReadings>("ucTableReadings").dUCSensors["Sensor 3"];
+            UCGraphSelectionSensor selection = View<UCGraphSelection>("ucGraphSelection").dUCSensors["Sensor 3"];
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                var worker = System.Threading.Tasks.Task.Run(() => { tile.UpdateLabel(); selection.UpdateLabel(); });
+                Ui.WaitFor(() => worker.IsCompleted, "the sensor thread's update");
+                Assert.Null(worker.Exception);
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
+
+            Assert.Equal("3.250", Ui.Get<Label>(tile, "lblVal").Text);
+            Assert.Equal("3.250", Ui.Get<Label>(selection, "lblVal").Text);
+        }
+
+        [Fact]
+        public void ATemperatureOnlyTileShowsTheTemperatureExtremesInItsUnit()
+        {
+            COptions.SensorVariables = 1;
+            COptions.TemperatureUnits = "ºF";
+            var s = new CSensor(new CSensorLogic(), true, true, "Sensor 1", "COM1", 1, 0, "bar", "ºF", "Serial 1") { SensorMaxTempValue = 30, SensorMinTempValue = 20 };
+            try
+            {
+                using (var tile = new UCTileSensor())
+                {
+                    tile.SetSensor(s);
+                    tile.UpdateLabel();
+
+                    Assert.Equal("86.0", Ui.Get<Label>(tile, "lblMax").Text);
+                    Assert.Equal("68.0", Ui.Get<Label>(tile, "lblMin").Text);
+                }
+            }
+            finally
+            {
+                COptions.TemperatureUnits = "ºC";
+            }
+        }
+
+        [Fact]
+        public void DisposingASensorRowOrATableDisposesTheControlsInIt()
+        {
+            foreach (Control view in new Control[] { new UCTableSensorsensor(), new UCTableSensors(), new UCTableTests(), new UCTriggerSensor() })
+            {
+                var children = view.Controls.Cast<Control>().ToList();
+                view.Dispose();
+                Assert.All(children, c => Assert.True(c.IsDisposed, view.GetType().Name + "." + c.Name));
+            }
+        }
+
+        [Fact]
         public void ARenameInTheSensorsViewShowsOnTheDashboardAndGraphsTiles()
         {
             Press("btnDetect");
@@ -266,6 +325,7 @@ namespace RenroZa.Tests
                 Assert.True(saved.bMax);
                 Assert.Equal(7.5, saved.MaxPres);
                 Assert.Equal(-5, saved.MinPres);
+                Assert.Equal("Serial 2", saved.SensorSerial);
                 Ui.Click(Ui.Get<Button>(reopened, "btnDetect"));
                 UCTriggerSensor shown = Ui.Get<FlowLayoutPanel>(reopened, "flpTriggers").Controls.OfType<UCTriggerSensor>().ElementAt(1);
                 Assert.True(Ui.Get<CheckBox>(shown, "chkAlarmHigh").Checked);

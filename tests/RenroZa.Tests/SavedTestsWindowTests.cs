@@ -188,6 +188,7 @@ namespace RenroZa.Tests
             int readings = live.dSensors["Sensor 5"].dPairVal.Count;
             Press("btnDetect");
             Search(false, DateTime.Today, DateTime.Today, false, "");
+            COptions.PressureUnits = "psi";
 
             ClickCell("loaded", 0);
 
@@ -196,6 +197,8 @@ namespace RenroZa.Tests
             Assert.Equal("loaded", form.mSensorLogic.TestName);
             Assert.Equal(12, Ui.Get<UCGraphSelection>(form, "ucGraphSelection").dUCSensors.Count);
             Assert.Equal(readings, Chart.Series["Sensor 5"].Points.Count);
+            // The axis top is the 5 bar minimum, in psi as the points are.
+            Assert.Equal(14.5038 * 5, Chart.ChartAreas[0].AxisY.Maximum, 6);
             Assert.Equal("peak", Graph.Annotations.Single().name);
             Assert.Contains(Chart.Annotations, a => a.Name == "peak" && a is RectangleAnnotation);
             Assert.True(Ui.Get<Panel>(form, "pnlGraphs").Visible);
@@ -210,6 +213,8 @@ namespace RenroZa.Tests
             RectangleAnnotation box = Chart.Annotations.OfType<RectangleAnnotation>().Single();
             Axis axisX = Chart.ChartAreas[0].AxisX, axisY = Chart.ChartAreas[0].AxisY;
             int left = (int)Math.Round(axisX.ValueToPixelPosition(box.X)), top = (int)Math.Round(axisY.ValueToPixelPosition(box.Y));
+            // The note sits where the right-click was.
+            Assert.InRange(left, 399, 401);
 
             Ui.Call(Chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, left + 5, top + 5, 0));
             Ui.Call(Chart, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, left - 120, top + 25, 0));
