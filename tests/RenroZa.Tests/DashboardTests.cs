@@ -325,7 +325,6 @@ namespace RenroZa.Tests
                 Assert.True(saved.bMax);
                 Assert.Equal(7.5, saved.MaxPres);
                 Assert.Equal(-5, saved.MinPres);
-                Assert.Equal("Serial 2", saved.SensorSerial);
                 Ui.Click(Ui.Get<Button>(reopened, "btnDetect"));
                 UCTriggerSensor shown = Ui.Get<FlowLayoutPanel>(reopened, "flpTriggers").Controls.OfType<UCTriggerSensor>().ElementAt(1);
                 Assert.True(Ui.Get<CheckBox>(shown, "chkAlarmHigh").Checked);

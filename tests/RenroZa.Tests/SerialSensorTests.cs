@@ -38,6 +38,12 @@ namespace RenroZa.Tests
 
         private CSensor BySerial(string serial) => logic.dSensors.Values.Single(s => s.SensorSerialCode == serial);
 
+        private static string OpenFiles()
+        {
+            var ls = new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd") { UseShellExecute = false, RedirectStandardOutput = true };
+            return Process.Start(ls).StandardOutput.ReadToEnd();
+        }
+
         private static void InBand(double value, double centre, double halfWidth)
         {
             Assert.InRange(value, centre - halfWidth, centre + halfWidth);
@@ -55,14 +61,18 @@ namespace RenroZa.Tests
             Assert.Equal(200, s2.PRange.R);
             Assert.DoesNotContain(logic.dSensors.Values, s => s.SensorSerialPort == "/dev/ttyS0");
             // The silent port's failed query closed it again.
-            var ls = new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd") { UseShellExecute = false, RedirectStandardOutput = true };
-            Assert.DoesNotContain("/dev/ttyS0", Process.Start(ls).StandardOutput.ReadToEnd());
+            Assert.DoesNotContain("/dev/ttyS0", OpenFiles());
         }
 
         [Fact]
-        public void ReadValReturnsTheDevicesPressure()
+        public void ReadValReturnsTheDevicesPressureAndClosesASilentPort()
         {
             InBand(BySerial("FS-1003").ReadVal(), 30, 2.01);
+
+            // A port that gives no answer reads nothing and is closed again.
+            var silent = new CSensor(logic, true, true, "Sensor 9", "/dev/ttyS0", 9, 0, "bar", "ºC");
+            Assert.Equal(double.MinValue, silent.ReadVal());
+            Assert.DoesNotContain("/dev/ttyS0", OpenFiles());
         }
 
         [Fact]
