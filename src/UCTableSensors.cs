@@ -232,12 +232,14 @@ namespace RenroZa
         private void pnlRight_MouseClick(object sender, MouseEventArgs e)
         {
             using (RenameSensor frmRenameSensor = new RenameSensor())
+            {
                 if (frmRenameSensor.ShowDialog() == DialogResult.OK)
                 {
                     mSensor.SensorNewName = frmRenameSensor.GetName();
                     lblSensor.Text = mSensor.SensorNewName;
                     mSensor.bRenamed = true;
                 }
+            }
 
         }
 

@@ -170,9 +170,11 @@ namespace RenroZa
                 if (e.ColumnIndex == 6)
                 {
                     using (FormDelete dialog = new FormDelete())
+                    {
                         // Any result other than Cancel from the dialog proceeds with the deletion.
                         if (dialog.ShowDialog() == DialogResult.Cancel)
                             return;
+                    }
 
                     CTest t = (CTest)(parentGrid.Rows[e.RowIndex].Cells[0]).Tag;
                     
