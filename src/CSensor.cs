@@ -225,7 +225,7 @@ namespace RenroZa
         /// <summary>
         /// Resets the counters and bFirst, then starts one worker thread. Mode 0 uses the
         /// event-driven streamed reader and every other mode uses the polling loop. The previous t
-        /// is overwritten without being joined, so StopStests should run first.
+        /// is overwritten without being joined, so StopTests should run first.
         /// </summary>
         public void RunTests()
         {
@@ -287,9 +287,9 @@ namespace RenroZa
                 string resultPres = mSerialPort.ReadExisting();
                 mSerialPort.Write(Utils.CommandReadTempRange + "\r\n");
                 System.Threading.Thread.Sleep(50);
-                string restultTemp = mSerialPort.ReadExisting();
+                string resultTemp = mSerialPort.ReadExisting();
                 PRange = ParseRange(resultPres);
-                TRange = ParseRange(restultTemp);
+                TRange = ParseRange(resultTemp);
                 PressureRange = "Pres Range: [" + PRange.Min + ", " + PRange.Max + "]";
                 TempRange = "Temp Range: [" + TRange.Min + ", " + TRange.Max + "]";
                 mSerialPort.Close();
@@ -369,7 +369,7 @@ namespace RenroZa
                     mSerialPort.Write(Utils.CommandHydr0 + "\r\n");
                     System.Threading.Thread.Sleep(50);
                     string result = mSerialPort.ReadExisting();
-                    mSerialPort.Write(Utils.CommandReadPresure + "\r\n");
+                    mSerialPort.Write(Utils.CommandReadPressure + "\r\n");
                     value = QuickDoubleParse(mSerialPort.ReadLine());
                     mSerialPort.Close();
                     mSerialPort.Dispose();
@@ -517,7 +517,7 @@ namespace RenroZa
                         FirstEllapsedMilli = stopwatch.ElapsedMilliseconds;
                         int kk1 = 0;
                         // In test mode this thread exits right after setup without producing data,
-                        // even for mode 0. Otherwise it sleeps in 50 ms steps until StopStests
+                        // even for mode 0. Otherwise it sleeps in 50 ms steps until StopTests
                         // clears bRun.
                         while (bRun)
                         {
@@ -543,7 +543,7 @@ namespace RenroZa
                             Console.WriteLine("--Sensor " + SensorNewName + "- ERROR: " + ex.ToString());
                         }
                         // A disconnection alarm is raised only while running, so an exception
-                        // caused by StopStests closing the port does not report one. Alarm keys
+                        // caused by StopTests closing the port does not report one. Alarm keys
                         // are dAlarm.Count, so they stay 0..n-1 only while entries are never
                         // removed.
                         if (bRun)
@@ -627,7 +627,7 @@ namespace RenroZa
                                 if (COptions.SensorVariables == 2)
                                 {
                                     mSerialPort.DiscardInBuffer();
-                                    mSerialPort.Write(Utils.CommandReadPresure + "\r\n");
+                                    mSerialPort.Write(Utils.CommandReadPressure + "\r\n");
                                     try
                                     {
                                         lastP = QuickDoubleParse(mSerialPort.ReadLine());
@@ -1183,7 +1183,7 @@ namespace RenroZa
         /// closes the port and then aborts the thread if it is still running. Every step swallows
         /// errors so a stop never throws.
         /// </summary>
-        public void StopStests()
+        public void StopTests()
         {
             try
             {

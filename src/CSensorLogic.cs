@@ -450,7 +450,7 @@ namespace RenroZa
 
                 foreach (string key in this.dSensors.Keys)
                 {
-                    this.dSensors[key].StopStests();
+                    this.dSensors[key].StopTests();
                 }
 
                 ucGraph.ClearChart(true);
@@ -852,7 +852,7 @@ namespace RenroZa
             catch
             { }
         }
-        public void StopStests()
+        public void StopTests()
         {
             try
             {
@@ -871,7 +871,7 @@ namespace RenroZa
                 {
                     foreach (string key in this.dSensors.Keys)
                     {
-                        this.dSensors[key].StopStests();
+                        this.dSensors[key].StopTests();
                     }
                 }
                 catch

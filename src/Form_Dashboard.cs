@@ -228,7 +228,7 @@ namespace RenroZa
 
         private void StopRun()
         {
-            mSensorLogic.StopStests();
+            mSensorLogic.StopTests();
             mSensorLogic.SetStop();
             timerRun.Stop();
             nRun = 0;

@@ -20,7 +20,7 @@ namespace RenroZa
         public const string CommandReadSerial = "READ SERIAL";
         public const string CommandReadPresRange = "READ PRANGE";
         public const string CommandReadTempRange = "READ TRANGE";
-        public const string CommandReadPresure = "READ P";
+        public const string CommandReadPressure = "READ P";
         public const string CommandReadTemp = "READ T";
         /// <summary>
         /// Start of the reply to CommandReadSerial, followed by a space and the serial code.

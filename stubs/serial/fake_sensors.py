@@ -74,7 +74,7 @@ class Sensor:
             self.reply("Range: 0 - %g" % self.pmax)
         elif command == c["CommandReadTempRange"]:
             self.reply("Range: -20 - 80")
-        elif command == c["CommandReadPresure"]:
+        elif command == c["CommandReadPressure"]:
             self.reply("%.3f" % self.pressure())
         elif command == c["CommandReadTemp"]:
             self.reply("%.2f" % self.temperature())

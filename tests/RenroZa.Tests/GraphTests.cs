@@ -144,7 +144,7 @@ namespace RenroZa.Tests
             DateTime restart = DateTime.Now;
             live.RestartSamples();
             Ui.WaitFor(() => live.dSensors.Values.All(s => s.dPairVal.Count > 2), "readings after the restart");
-            live.StopStests();
+            live.StopTests();
 
             foreach (CSensor s in live.dSensors.Values)
             {

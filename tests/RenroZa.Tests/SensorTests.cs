@@ -38,7 +38,7 @@ namespace RenroZa.Tests
 
             s.RunTests();
             Ui.WaitFor(() => s.dPairVal.Count > 5, "readings");
-            s.StopStests();
+            s.StopTests();
 
             Ui.WaitFor(() => !Ui.Get<Thread>(s, "t").IsAlive, "the sensor's thread to end");
             var vals = s.dPairVal.Values.ToList();

@@ -28,7 +28,7 @@ namespace RenroZa.Tests
 
         public void Dispose()
         {
-            logic.StopStests();
+            logic.StopTests();
             devices.Dispose();
             foreach (var view in views)
                 view.Dispose();
@@ -83,7 +83,7 @@ namespace RenroZa.Tests
 
             s.RunTests();
             Ui.WaitFor(() => s.dPairVal.Count > 30, "streamed readings");
-            s.StopStests();
+            s.StopTests();
 
             var values = s.dPairVal.Values.ToList();
             Assert.True(values.Count > 30, "stored " + values.Count);
@@ -99,7 +99,7 @@ namespace RenroZa.Tests
 
             logic.RunTests();
             Ui.WaitFor(() => logic.dSensors.Values.All(s => s.dPairVal.Count > 5), "polled readings");
-            logic.StopStests();
+            logic.StopTests();
 
             foreach (int n in new[] { 1, 2, 3 })
             {
@@ -128,7 +128,7 @@ namespace RenroZa.Tests
             }
 
             // Started again with the sensors gone, each port fails to open.
-            logic.StopStests();
+            logic.StopTests();
             logic.RunTests();
             Ui.WaitFor(() => logic.dSensors.Values.All(s => s.dAlarm.Count == 2), "the failed opens");
             Assert.All(logic.dSensors.Values, s => Assert.Equal("Disconnection", s.dAlarm[1].Kind));
@@ -145,7 +145,7 @@ namespace RenroZa.Tests
 
             s.RunTests();
             Ui.WaitFor(() => s.dAlarm.Count > 0, "a limit alarm");
-            s.StopStests();
+            s.StopTests();
 
             Assert.Equal("High Limit", s.dAlarm[0].Kind);
         }
@@ -175,7 +175,7 @@ namespace RenroZa.Tests
                 // The recording is marked on the graph through Invoke, so the wait pumps.
                 Ui.WaitFor(() => title.Text.EndsWith("(Recording)"), "the recording");
                 DateTime seen = DateTime.Now;
-                logic.StopStests();
+                logic.StopTests();
 
                 Assert.True(Form_Dashboard.bRecording);
                 // Triggers wait for the run's first second; the recording starts 2 s before.
