@@ -178,8 +178,8 @@ namespace RenroZa
             // Test-mode values are drawn from a band around the sensor number, so sensors plot
             // apart. Sensor 3 gives a low bound in [2.7, 3.3] and a high bound in [3.4, 3.6]. The
             // two bands can overlap, so low can exceed high.
-            dRandomSeedLow = Utils.GetRandomNumber((double)SensorNumber - 0.3, (double)SensorNumber + 0.3);
-            dRandomSeedHigh = Utils.GetRandomNumber((double)SensorNumber + 0.4, (double)SensorNumber + 0.6);
+            dRandomSeedLow = Utils.GetRandomNumber(SensorNumber - 0.3, SensorNumber + 0.3);
+            dRandomSeedHigh = Utils.GetRandomNumber(SensorNumber + 0.4, SensorNumber + 0.6);
             // The extremes start inverted so the first SetMinMax call sets both maximum and
             // minimum to the first reading.
             SensorMaxPresValue = double.MinValue;
@@ -453,7 +453,7 @@ namespace RenroZa
                     Thread.Sleep(100);
                     try
                     {
-                        string kk = mSerialPort.ReadExisting();
+                        mSerialPort.ReadExisting();
                     }
                     catch { }
                 }
@@ -589,7 +589,7 @@ namespace RenroZa
                     System.Threading.Thread.Sleep(200);
                     try
                     {
-                        string kk = mSerialPort.ReadExisting();
+                        mSerialPort.ReadExisting();
                     }
                     catch { }
                 }
@@ -808,7 +808,6 @@ namespace RenroZa
         }
         private void DataError(object sender, SerialErrorReceivedEventArgs e)
         {
-            var ee = e;
         }
 
         /// <summary>
@@ -953,11 +952,6 @@ namespace RenroZa
                                         {
                                             l = new List<byte>();
                                         }
-                                    }
-
-                                    if (l.Count > countMax)
-                                    {
-                                        int xxx = 0;
                                     }
                                 }
                             }
@@ -1117,9 +1111,8 @@ namespace RenroZa
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var rr = ex;
             }
         }
         public static double ConvertUnitsTemp(double val)

@@ -633,11 +633,10 @@ namespace RenroZa
                             { }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         // Exceptions are swallowed so a bad tick cannot stop the updates from
                         // resuming below. Missing sensor controls are ignored the same way.
-                        var m = e;
                     }
                     // Every SuspendUpdates call needs a matching ResumeUpdates, or the chart stops
                     // redrawing.

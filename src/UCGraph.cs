@@ -340,9 +340,8 @@ namespace RenroZa
                         }
                     }
                 }
-                catch(Exception e)
+                catch (Exception)
                 {
-                    var t = e;
                 }
             }
             GetChart().ChartAreas[0].AxisY.Maximum = CSensor.ConvertUnits(max);
@@ -654,16 +653,14 @@ namespace RenroZa
                             var.Value.Points.DataBindXY(list, "X", list, "Y");
                             filtered.Clear();
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
-                            var bex = ex;
                         }
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var bex = ex;
             }
         }
         #endregion
@@ -1183,9 +1180,8 @@ namespace RenroZa
                     ser.Value.Points.DataBindXY(list, "X", list, "Y");
                     filtered.Clear();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    var bex = ex;
                 }
             }
             ResetZoomX();
@@ -1439,7 +1435,7 @@ namespace RenroZa
             double min = axis.ScaleView.ViewMinimum;
             double max = axis.ScaleView.ViewMaximum;
 
-            int intervalCount = ((int)axis.AxisName) % 2 == 0 ? 10 : 10;
+            int intervalCount = 10;
 
             rough = (max - min) / intervalCount;
 
@@ -1735,16 +1731,14 @@ namespace RenroZa
                                     ser.Value.Points.DataBindXY(list, "X", list, "Y");
                                     filtered.Clear();
                                 }
-                                catch (Exception ex)
+                                catch (Exception)
                                 {
-                                    var bex = ex;
                                 }
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        var bex = ex;
                     }
                     area.AxisX.ScaleView.Scroll(X);
                     area.AxisY.ScaleView.Scroll(Y);
@@ -1752,9 +1746,8 @@ namespace RenroZa
                     area.AxisY2.ScaleView.Scroll(Y2);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var bex = ex;
             }
             chart1.MouseMove += chart1_MouseMove;
         }
